@@ -1,0 +1,121 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Spends diamonds on a random artifact upgrade; the pool widens with warrior level.
+/// </summary>
+public class ArtifactManager : MonoBehaviour
+{
+    private BigNumber _bigNumber;
+    private GameManager _gameManager;
+    private PopUpManager _popUpManager;
+    public WarriorUpgrade_Level _warriorUpgrade_Level;
+    public Artifact_03[] _artifacts;
+    /// <summary>
+    /// Fixed diamond cost per roll, e.g. 20 diamonds pays for one roll and leaves 5.
+    /// </summary>
+    private double _initPrice = 15d;
+    private string _savefileName = "Save.txt?tag=";
+    public Image _buyBtnImage;
+    public Text _priceText;
+    public Button _priceBtn;
+
+    private void Awake()
+    {
+        _bigNumber = transform.parent.GetComponent<BigNumber>();
+        _gameManager = transform.parent.GetComponent<ParentComponent>()._gameManager;
+        _popUpManager = transform.parent.GetComponent<ParentComponent>()._popUpManager;
+    }
+
+    /// <summary>
+    /// Subscribed on every enable with no matching unsubscribe shown, so each re-enable adds
+    /// another handler.
+    /// </summary>
+    protected virtual void OnEnable()
+    {
+        CheckPriceColor.CheckPriceColorEvent += CheckColor;
+        SaveLoadData.LoadEventManager += MaxLevelCheck;
+    }
+
+    /// <summary>
+    /// Deducts and saves diamonds before rolling, so the cost is spent even if the roll recurses.
+    /// </summary>
+    public void CheckPrice()
+    {
+        if (_gameManager._diamond >= _initPrice)
+        {
+            _gameManager._diamond -= _initPrice;
+            _gameManager._diamondText.text = _bigNumber.ChangeBigNumber(_gameManager._diamond);
+            ES2.Save(_gameManager._diamond, _savefileName + "Dia");
+            Check();
+        }
+        else _popUpManager.CautionPopUp(1);
+    }
+
+    /// <summary>
+    /// Below level 25 indexes 0 to 2 are excluded, below 75 only index 0; from 75 every artifact
+    /// can be rolled. Random.Range int upper bound is exclusive.
+    /// </summary>
+    private void Check()
+    {
+        if (_warriorUpgrade_Level._curLevel < 25)
+        {
+            Upgrade(Random.Range(3, _artifacts.Length));
+            return;
+        }
+        else if(_warriorUpgrade_Level._curLevel < 75)
+        {
+            Upgrade(Random.Range(1, _artifacts.Length));
+            return;
+        }
+        else if(_warriorUpgrade_Level._curLevel >= 75)
+        {
+            Upgrade(Random.Range(0, _artifacts.Length));
+            return;
+        }
+    }
+
+    /// <summary>
+    /// Rerolls when the picked artifact is maxed. If every artifact in the allowed range is maxed
+    /// this recursion never ends.
+    /// </summary>
+    private void Upgrade(int num)
+    {
+        if (_artifacts[num]._curLevel < _artifacts[num]._maxLevel) ArtifactActive(num);
+        else Check();
+    }
+
+    private void ArtifactActive(int num)
+    {
+        _popUpManager.ArtifactPopUp(_artifacts[num]._image.sprite, _artifacts[num]._name.text);
+        _artifacts[num].UpgradePublic();
+        MaxLevelCheck(null);
+    }
+
+    private void CheckColor(Color buyColor, Color notBuyColor)
+    {
+        if (_buyBtnImage != null)
+        {
+            if (_gameManager._diamond >= _initPrice) _buyBtnImage.color = buyColor;
+            else _buyBtnImage.color = notBuyColor;
+        }
+    }
+
+    /// <summary>
+    /// Counts maxed artifacts across the whole array; only when all are maxed is the buy button
+    /// shown as Max and disabled. The es2data argument is unused.
+    /// </summary>
+    private void MaxLevelCheck(ES2Data es2data)
+    {
+        int num = 0;
+        for (int a = 0; a < _artifacts.Length; a++)
+        {
+            if (_artifacts[a]._curLevel >= _artifacts[a]._maxLevel) num += 1;
+        }
+        if (num.Equals(_artifacts.Length))
+        {
+            _priceText.text = "Max";
+            _priceBtn.enabled = false;
+        }
+    }
+}
