@@ -56,7 +56,7 @@ public class ArtifactManager : MonoBehaviour
     /// Below level 25 indexes 0 to 2 are excluded, below 75 only index 0; from 75 every artifact
     /// can be rolled. Random.Range int upper bound is exclusive.
     /// </summary>
-    private void Check()
+    public void Check()
     {
         if (_warriorUpgrade_Level._curLevel < 25)
         {

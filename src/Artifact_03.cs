@@ -36,8 +36,8 @@ public class Artifact_03 : MonoBehaviour
     protected virtual void OnEnable()
     {
         SaveLoadData.LoadEventArtifact += LoadArtifact;
-        RenreViaManager.RenreviaSaveEvent += RenreviaSave;
-        RenreViaManager.RenreviaLoadEvent += RenreviaLoad;
+        NaNooManager.NanooSaveEvent += RenreviaSave;
+        NaNooManager.NanooLoadEvent += RenreviaLoad;
     }
 
     protected virtual void CheckMaxLevel()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using ObjectPool;
 using UnityEngine;
 
 public class EquipStar : EquipWeapon
@@ -48,8 +47,8 @@ public class EquipStar : EquipWeapon
         // num3; row i yields tier num - i.
         int num4 = UnityEngine.Random.Range(1, 1000001);
         int[] array = new int[num3 + 1];
-        CObjectPool.current.PoolObject(obj);
-        CObjectPool.current.PoolObject(colObj);
+        EquipObjectPool.current.PoolObject(obj);
+        EquipObjectPool.current.PoolObject(colObj);
         this._gameManager._curPutNum[typeNum]++;
         this._gameManager.PutNumCalcul(typeNum);
         base.Invoke("SoundYeah", 0.5f);
@@ -88,7 +87,7 @@ public class EquipStar : EquipWeapon
     {
         yield return this.waitCoroutineTime;
         this._soundManager._boom.PlaySound();
-        GameObject gameObject = CObjectPool.current.GetObject(this._objects[0]);
+        GameObject gameObject = EquipObjectPool.current.GetObject(this._objects[0]);
         gameObject.transform.position = tr;
         gameObject.SetActive(true);
         gameObject.transform.parent = this._gameManager._tapForder[typeNum].transform;
@@ -118,7 +117,7 @@ public class EquipStar : EquipWeapon
     public void ClickGoblineBag(int typeNum, int tearLevel, GameObject obj, Vector2 boomTr)
     {
         this._gameManager.StartObjPool(this._gameManager._boomPrefab, boomTr, this._gameManager._tapForder[typeNum].transform, null);
-        CObjectPool.current.PoolObject(obj);
+        EquipObjectPool.current.PoolObject(obj);
         this._gameManager._curPutNum[typeNum]++;
         this._gameManager.PutNumCalcul(typeNum);
         base.Invoke("SoundYeah", 0.5f);

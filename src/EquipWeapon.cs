@@ -292,7 +292,7 @@ public class EquipWeapon : MonoBehaviour
 
         yield return changeTime01;
 
-        CObjectPool.current.GetObject(_gameManager._lvUpPrefab).SetActive(true);
+        EquipObjectPool.current.GetObject(_gameManager._lvUpPrefab).SetActive(true);
         _soundManager._lvUp.PlaySound();
 
         yield return changeTime02;
@@ -422,7 +422,7 @@ public class EquipWeapon : MonoBehaviour
                 }
                 else
                 {
-                    equipNow = CObjectPool.current.GetObject(_equipStar._objects[0]);
+                    equipNow = EquipObjectPool.current.GetObject(_equipStar._objects[0]);
                 }
 
                 equipNow.transform.parent = _gameManager._tapForder[_type].transform;
@@ -458,7 +458,7 @@ public class EquipWeapon : MonoBehaviour
                 {
                     if (es2data.TagExists(_type + "GoFLv" + i))
                     {
-                        GameObject goblingNow = CObjectPool.current.GetObject(_gameManager._goblineBagPrefab);
+                        GameObject goblingNow = EquipObjectPool.current.GetObject(_gameManager._goblineBagPrefab);
                         goblingNow.GetComponent<MouseEventGobline>()._tearLevel = es2data.Load<int>(_type + "GoFLv" + i);
                         // Bags have no saved position and get a random spot inside the hammer
                         // range.

@@ -43,6 +43,7 @@ public class Generator : MonoBehaviour
     public int _curMonKillCount;
     public float _artifactBonus;
     public int _crazyModeRate;
+    public string[] _achieveIds;
 
     private void Awake()
     {
@@ -294,7 +295,7 @@ public class Generator : MonoBehaviour
         else
             randNum = _curChapter - 1;
 
-        var obj = MonObjectPool.current.GetObject(objs[randNum]);
+        var obj = EquipObjectPool.current.GetObject(objs[randNum]);
         obj.transform.position = _genPoint.transform.position;
         obj.transform.parent = _genPoint.transform;
         obj.SetActive(true);
@@ -432,5 +433,6 @@ public class Generator : MonoBehaviour
 
     void CheckAchieve(int stage)
     {
+        Social.ReportProgress(_achieveIds[stage], _chapterMaxStage[stage], null);
     }
 }

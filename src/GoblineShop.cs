@@ -196,7 +196,7 @@ public class GoblineShop : MonoBehaviour
         Vector2 genPos = new Vector2(Random.Range(_gameManager._makeHammerXpos[0], _gameManager._makeHammerXpos[1]),
             Random.Range(_gameManager._makeHammerYpos[0], _gameManager._makeHammerYpos[1]));
 
-        var goblineBag = CObjectPool.current.GetObject(_gameManager._goblineBagPrefab);
+        var goblineBag = EquipObjectPool.current.GetObject(_gameManager._goblineBagPrefab);
         goblineBag.GetComponent<MouseEventGobline>()._tearLevel = lv;
         goblineBag.transform.position = genPos;
         goblineBag.transform.parent = parentPos;

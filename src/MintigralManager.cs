@@ -20,11 +20,14 @@ public class MintigralManager : MonoBehaviour
 
     void Start()
     {
-
+        _popUpManager = transform.root.GetComponent<ParentComponent>()._popUpManager;
+        _adManager = GetComponent<AdManager>();
+        MobvistaManager.loadRewardedVideo(AOSUnitID);
     }
 
     public void ShowRewardedAd()
     {
+        MobvistaManager.showRewardedVideo(AOSUnitID);
     }
 
     void onRewardedVideoClosedEvent(MobvistaManager.MVRewardData rewardData)

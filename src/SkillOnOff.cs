@@ -1,6 +1,5 @@
 using UnityEngine;
 using WARRING;
-using SDK;
 using UnityEngine.UI;
 
 

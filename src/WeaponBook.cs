@@ -24,6 +24,7 @@ public class WeaponBook : MonoBehaviour
 
     public string _countSaveName;
     public string _saveName;
+    public string[] _achieveId;
 
     private void Awake()
     { 
@@ -113,6 +114,7 @@ public class WeaponBook : MonoBehaviour
 
     public void CheckAchieveReset(int level)
     { 
+        Social.ReportProgress(_achieveId[level - 1], 100, (bool success) => { });
     } 
 
     /// <summary>

@@ -40,6 +40,8 @@ namespace ObraNix
         private PlayNANOO.EventHandler _playNANOOHandler;
         /*@brief ObraNix Callback Event*/
         public ObraNixDelegate OnObraNixDelegate = new ObraNixDelegate(OnResult);
+        public string _facebookUrl;
+        public string _twitterUrl;
 
         /*@brief Set Game UUID*/
         public string GameUUID
@@ -145,12 +147,12 @@ namespace ObraNix
 
         public void FacebookFanPage()
         {
-
+            Application.OpenURL(_facebookUrl);
         }
 
         public void TwitterFanPage()
         {
-
+            Application.OpenURL(_twitterUrl);
         }
 
         private void OnStorageLoad(Dictionary<string, object> dic)

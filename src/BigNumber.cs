@@ -1,0 +1,24 @@
+using UnityEngine;
+
+/// <summary>
+/// Formats balances and prices: below 1000 the whole number, above it two decimals and one unit
+/// letter per thousand, e.g. 1500 gives "1.50A" and 2345678 gives "2.34B".
+/// </summary>
+public class BigNumber : MonoBehaviour
+{
+    public string ChangeBigNumber(double value)
+    {
+        if (value < 1000)
+        {
+            return System.Math.Floor(value).ToString();
+        }
+        int unit = 0;
+        // The letters stop at Z, which is 1000 to the 26th.
+        while (value >= 1000 && unit < 26)
+        {
+            value /= 1000;
+            unit++;
+        }
+        return (System.Math.Floor(value * 100) / 100).ToString("F2") + (char)('A' + unit - 1);
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the Mobvista/Mintegral SDK's MVTemplate (element of MVTemplateWrapper.objects).
+using System;
+
+[Serializable]
+public class MVTemplate
+{
+}
