@@ -18,6 +18,8 @@ public static partial class Scenes
     {
         SceneManager.AddBuilder("Intro", BuildIntro);
         SceneManager.AddBuilder("Select", BuildSelect);
+        SceneManager.AddBuilder("Play", () => BuildPlay(false));
+        SceneManager.AddBuilder("Tutorial", () => BuildPlay(true));
     }
 
     /// <summary>
