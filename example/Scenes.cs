@@ -104,6 +104,9 @@ public static partial class Scenes
         intro._permissionPopUp = Popup("PermissionPopUp", root);
         intro._gDRPPopUp = Popup("ConsentPopUp", root);
         intro._gDRPMark = Many("AgreeMark", 2, intro._gDRPPopUp.gameObject, false);
+        MakeText("ConsentText", intro._gDRPPopUp.gameObject).text = "Privacy consent";
+        MakeText("AgreeText", intro._gDRPMark[0]).text = "Agreed";
+        MakeText("PlayText", intro._startBtn).text = "Play";
 
         // The title clip shows the start button at its end.
         intro._titleImageAni = Add<Animator>("Title", root);
@@ -126,6 +129,8 @@ public static partial class Scenes
         select._boom = Sound("BoomSound", root);
         select._warrior = Many("Warrior", 2, root, true);
         select._warrior[1].SetActive(false);
+        MakeText("WarriorName0", select._warrior[0]).text = "Warrior 0";
+        MakeText("WarriorName1", select._warrior[1]).text = "Warrior 1";
         select._rightBtn = Make("RightBtn", root);
         select._leftBtn = Make("LeftBtn", root, false);
         select._playBtn = Make("PlayBtn", root);

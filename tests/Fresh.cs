@@ -16,6 +16,8 @@ public static class Fresh
         PlayerLoop.Reset();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         Random.InitState(7);
+        Application.systemLanguage = SystemLanguage.English;
+        Social.authenticateFails = false;
         Scenes.Register();
         SceneManager.LoadScene(scene);
     }
