@@ -47,6 +47,9 @@ public static class Host
                 Console.WriteLine("unknown command " + words[0]);
                 break;
         }
+        // Application.Quit ends the app as the quit command does.
+        if (Application.isQuitRequested)
+            Broadcast("OnApplicationQuit", null);
         return !Application.isQuitRequested;
     }
 

@@ -59,6 +59,7 @@ public static partial class Scenes
         lightningEvent._playerState = player;
         lightningEvent._gameManager = _gameManager;
         player._skillOnOff = new SkillOnOff[] { Skill("CrazySkill", 60f, player), Skill("AnvilSkill", 120f, player) };
+        player._skillOnOff[1]._skillNum = 1;
 
         BackgroundMove background = Add<BackgroundMove>("Background", _root);
         background._oriMoveSpeed = 2f;
@@ -111,7 +112,7 @@ public static partial class Scenes
         stageEvent._stageManager = stage;
         stageEvent._popUpManager = _popUpManager;
         stage._background = Many("Background", Chapters, _root, false);
-        stage._dungenPannel = Make("DungenPannel", _root, false);
+        stage._dungenPannel = PopUp("DungenPannel").gameObject;
         stage._chapterOpenLevel = new int[] { 0, 5, 10, 15, 20, 25, 30, 35 };
         stage._chapNum = 1;
     }
@@ -176,6 +177,26 @@ public static partial class Scenes
         option._storeUrl = "market://details?id=GAME_PACKAGE";
         _story = Add<Story>("Story", _root);
         _story._storyPopUp = PopUp("StoryPopUp");
+        Label(gm._mainPanel);
+        Label(pannel._bookPanel);
+        Label(pannel._optionPanel);
+        Label(option._visitMark);
+        Label(gm._moreMenu, pannel._backBtn, clickPlayer.gameObject, petMark._petMark, option._ratePopUp.gameObject,
+            _story._storyPopUp.gameObject, _popUpManager._rewardAlramPopUp.gameObject, parent._playerState._buyBtn);
+
+        EquipPet pet = (EquipPet)parent._equips[3];
+        SafeAreaController safe = SafeArea(_root);
+        safe._gameManager = gm;
+        safe._petPos = pet._petForder;
+        safe._pet4Pos = pet._petSkyPos[3];
+        safe._arrayPos = gm._mainPanel[0].transform;
+        safe._bPos = new RectTransform[4];
+        safe._bookPos = new RectTransform[4];
+        for (int t = 0; t < 4; t++)
+        {
+            safe._bPos[t] = UI("TapList" + t, gm._mainPanel[t]);
+            safe._bookPos[t] = UI("BookList" + t, pannel._bookPanel[t]);
+        }
 
         SaveLoadData save = Add<SaveLoadData>("SaveLoadData", _root);
         NaNooManager nanoo = Add<NaNooManager>("NaNooManager", _root);
@@ -200,8 +221,38 @@ public static partial class Scenes
         renrevia._forumText = MakeText("ForumText", renrevia._forumPopUp.gameObject);
         renrevia._helpUrl = "https://example.invalid/help";
         renrevia._forumUrl = "https://example.invalid/forum";
+        renrevia._versionCode = 10;
+        renrevia._obraNix._facebookUrl = "https://example.invalid/facebook";
+        renrevia._obraNix._twitterUrl = "https://example.invalid/twitter";
 
         BuildShop(parent, nanoo);
+    }
+
+    /// <summary>
+    /// A label, so that `show` lists the object while it is shown.
+    /// </summary>
+    private static void Label(params GameObject[] objs)
+    {
+        foreach (GameObject obj in objs)
+            obj.AddComponent<Text>().text = "shown";
+    }
+
+    private static RectTransform UI(string name, GameObject parent)
+    {
+        GameObject obj = new GameObject(name, typeof(RectTransform));
+        obj.transform.SetParent(parent.transform, false);
+        return (RectTransform)obj.transform;
+    }
+
+    /// <summary>
+    /// The tall-screen layout of a scene (Intro, Select, Play), with its canvas scaler.
+    /// </summary>
+    private static SafeAreaController SafeArea(GameObject root)
+    {
+        SafeAreaController safe = Add<SafeAreaController>("SafeArea", root);
+        safe._cs = new CanvasScaler[] { Add<CanvasScaler>("Canvas", root) };
+        safe._cs[0].matchWidthOrHeight = 1f;
+        return safe;
     }
 
     /// <summary>
@@ -216,10 +267,10 @@ public static partial class Scenes
         mail._bigNumber = _root.GetComponent<BigNumber>();
         mail._popUpManager = _popUpManager;
         mail._title = MakeText("MailTitle", prefab);
+        mail._title.text = new[] { "Diamonds", "Coins", "Buff", "Artifact", "Box" }[kind];
         mail._countText = MakeText("MailCount", prefab);
         mail._msgText = MakeText("MailMsg", prefab);
         mail._limitTimeText = MakeText("MailTime", prefab);
-        mail._buffIcon = Make("MailBuffIcon", prefab, false);
         mail._btn = Make("MailBtn", prefab);
         return prefab;
     }
@@ -228,10 +279,11 @@ public static partial class Scenes
     {
         GameManager gm = _gameManager;
         GameObject shopPanel = gm._mainPanel[4];
-        shopPanel.AddComponent<OnEnableCoin>();
         ShopItem coinBox = Add<ShopItem>("CoinBox", shopPanel);
+        coinBox.gameObject.AddComponent<OnEnableCoin>();
         coinBox._monCoinText = MakeText("CoinBoxCoin", coinBox.gameObject);
         coinBox._calculNum = 100;
+        coinBox._itemMove = 5;
         coinBox._price = 50;
         coinBox._buyBtnImage = Add<Image>("CoinBoxBtn", coinBox.gameObject);
 
@@ -257,6 +309,7 @@ public static partial class Scenes
         buffIcon._shopBuff = buff;
         buffIcon._shopText = MakeText("ShopBuffTime", buff.gameObject);
         buffIcon.gameObject.SetActive(false);
+        _renreVia._mailPrefab[2].GetComponent<Mail>()._buffIcon = buffIcon.gameObject;
         shopDouble._buffIcon = buffIcon;
         gm._makeDoubleIcon = new GameObject[] { adDouble._buffIcon.gameObject, buffIcon.gameObject };
         buff._shopBuff = buff;
@@ -271,6 +324,15 @@ public static partial class Scenes
         buff._lockBtn = Make("ShopBuffLock", buff.gameObject, false);
         buff._disCountBtn = Make("ShopBuffDisCount", buff.gameObject, false);
         buff._disCountBtn.AddComponent<Button>();
+        ShopBuff disCount = buff._disCountBtn.AddComponent<ShopBuff>();
+        disCount._disCount = true;
+        disCount._price = 150;
+        disCount._buyBtnImage = buff._disCountBtn.AddComponent<Image>();
+        disCount._shopBuff = buff;
+        disCount._shopBuffIcon = buffIcon;
+        disCount._buyBtn = buff._buyBtn;
+        disCount._lockBtn = buff._lockBtn;
+        disCount._disCountBtn = buff._disCountBtn;
         buff.gameObject.SetActive(true);
         nanoo._shopBuff = buff;
         nanoo._goblineShop = _popUpManager._goblineShop[0];
@@ -301,6 +363,7 @@ public static partial class Scenes
         GameObject artifacts = Make("ArtifactManager", _root, false);
         ArtifactManager manager = artifacts.AddComponent<ArtifactManager>();
         manager._warriorUpgrade_Level = level;
+        nanoo._artifactManager = manager;
         manager._buyBtnImage = Add<Image>("ArtifactBuyBtn", artifacts);
         manager._priceText = MakeText("ArtifactPrice", artifacts);
         manager._priceBtn = manager._buyBtnImage.gameObject.AddComponent<Button>();
@@ -316,19 +379,23 @@ public static partial class Scenes
         Artifact_03 artifact = (Artifact_03)obj.AddComponent(_artifactTypes[index]);
         artifact._saveName = "Art" + index + "_";
         artifact._maxLevel = 10;
-        artifact._calculNum = 10;
+        Artifact_00 floating = artifact as Artifact_00;
+        // The shown step is the one each artifact writes with.
+        artifact._calculNum = floating != null || index == 10 || index == 12 ? 1 : 10;
         artifact._image = obj.AddComponent<Image>();
+        artifact._image.sprite = new Sprite(obj.name);
         artifact._name = MakeText("ArtifactName" + index, obj);
+        artifact._name.text = obj.name;
         artifact._curLevelText = MakeText("ArtifactLevel" + index, obj);
         artifact._curInfoText = MakeText("ArtifactInfo" + index, obj);
         artifact._nextInfoText = MakeText("ArtifactNext" + index, obj);
         artifact._cheatBtn = Make("ArtifactCheat" + index, obj);
-        Artifact_00 floating = artifact as Artifact_00;
         if (floating != null)
-            floating._calculNumFloat = 1f;
+            floating._calculNumFloat = index == 19 ? 2.4f : 1f;
+        // Artifacts 4, 7 and 8 raise bonus 1 of the weapons; 1 raises it for the pets.
         Artifact_01 first = artifact as Artifact_01;
         if (first != null)
-            first._playerWpState = root._equips[0].GetComponent<PlayerWpState>();
+            first._playerWpState = root._equips[3].GetComponent<PlayerWpState>();
         Artifact_04 weapon = artifact as Artifact_04;
         if (weapon != null)
         {
@@ -368,6 +435,12 @@ public static partial class Scenes
             btn._stageManager = parent._stageManager;
             btn._addCoin = _adManager._addCoin;
             btn._animator = btn.gameObject.AddComponent<Animator>();
+            if (num == 16 || num == 17)
+                btn._animator = parent._stageManager._dungenPannel.GetComponent<Animator>();
+            if (num == 22)
+                btn._animator = parent._optionManager._ratePopUp;
+            if (num == 24)
+                btn._animator = _popUpManager._rewardAlramPopUp;
             btn._button = btn.gameObject.AddComponent<Button>();
             btn._equipWeapon = parent._equips;
             btn._weaponBook = parent._weaponBook;

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public static partial class Scenes
 {
-    public const int Tiers = 35;
+    public const int Tiers = 40;
     public const int Chapters = 8;
     private static readonly string[] _typeNames = { "Sword", "Shield", "Helmet", "Pet" };
 
@@ -185,6 +185,9 @@ public static partial class Scenes
             GoblineShop shop = Add<GoblineShop>("GoblineShop" + i, pop._goblineShopPopUp.gameObject);
             shop._buyCheck = Many("GoblineBought" + i + "_", 1, shop.gameObject, false);
             shop._priceBtn = Many("GoblinePrice" + i + "_", 2, shop.gameObject, false);
+            BtnAni buy = shop._priceBtn[0].AddComponent<BtnAni>();
+            buy._num = i == 0 ? 60 : 61;
+            buy._goblineShop = shop;
             shop._priceText = MakeText("GoblinePriceText" + i, shop.gameObject);
             shop._itemImage = Add<Image>("GoblineItem" + i, shop.gameObject);
             pop._goblineShop[i] = shop;
@@ -209,7 +212,7 @@ public static partial class Scenes
         gm._diamondText = MakeText("DiamondText", _root);
         gm._diamondScaleAni = gm._diamondText.gameObject.AddComponent<Animator>();
         gm._getCoinRate = new int[2];
-        gm._maxPutNum = 20;
+        gm._maxPutNum = 128;
         gm._makeHammerXpos = new float[] { -2.5f, 2.5f };
         gm._makeHammerYpos = new float[] { -5f, -1f };
         gm._makeDelayTime = 10f;

@@ -23,11 +23,12 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// The game subscribes in OnEnable and never unsubscribes, so a new scene starts with the
-    /// static events of the old one cleared.
+    /// The game subscribes in OnEnable (and to the ad SDK in Start) and never unsubscribes, so a
+    /// new scene starts with the static events of the old one cleared.
     /// </summary>
     private static void ClearEvents()
     {
+        MobvistaManager.onRewardedVideoClosedEvent = null;
         foreach (Type type in typeof(GameManager).Assembly.GetTypes())
         {
             foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
@@ -116,6 +117,7 @@ public static partial class Scenes
         AniEvent titleEvent = intro._titleImageAni.gameObject.AddComponent<AniEvent>();
         titleEvent._introManager = intro;
         titleEvent._animator = intro._titleImageAni;
+        SafeArea(root)._introScale = UI("TitleGroup", root);
         root.SetActive(true);
     }
 
@@ -143,6 +145,7 @@ public static partial class Scenes
         smoke._leftBtn = select._leftBtn;
         select._smokeAni.AddEvent("Smoke", 0.5f, "AniEndEvent");
         select._smokeAni.AddEvent("Smoke", 1f, "SmokeEnd");
+        SafeArea(root)._warrior = select._warrior;
         root.SetActive(true);
     }
 }

@@ -19,6 +19,7 @@ public class BigNumber : MonoBehaviour
             value /= 1000;
             unit++;
         }
-        return (System.Math.Floor(value * 100) / 100).ToString("F2") + (char)('A' + unit - 1);
+        // The small addend keeps e.g. 4600 (4.6 in binary is 4.5999...) from showing "4.59A".
+        return (System.Math.Floor(value * 100 + 1e-9) / 100).ToString("F2") + (char)('A' + unit - 1);
     }
 }

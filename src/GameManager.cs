@@ -224,10 +224,14 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The anvil skill button: for _anvilSkillTime seconds auto merges may grant stars too.
+    /// The anvil skill button: drops a star, and for _anvilSkillTime seconds auto merges may grant
+    /// stars too. Its cooldown starts like the crazy mode's.
     /// </summary>
     public void AnvilSkillStart()
     {
+        _playerState._skillOnOff[1].AutoClick();
+        Restart(_playerState._skillOnOff[1]);
+        transform.root.GetComponent<ParentComponent>()._equipStar.CreateDefultEquip(_curTap, 1);
         StartCoroutine(AnvilSkillCoroutine());
     }
 
@@ -336,6 +340,7 @@ public class GameManager : MonoBehaviour
             ES2.Save(_diamond, _saveFileName + "Dia");
             _warriorBuy[id] = true;
             ES2.Save(true, _saveFileName + "WBuy" + id);
+            _playerState._buyBtn.SetActive(false);
         }
         else
         {

@@ -35,6 +35,7 @@ public class RenreViaManager : MonoBehaviour
     public Text _forumText;
     public string _helpUrl;
     public string _forumUrl;
+    public int _versionCode;
     private bool _postboxOpen;
     private Generator _generator;
     private PopUpManager _popUpManager;
@@ -47,6 +48,21 @@ public class RenreViaManager : MonoBehaviour
         _popUpManager = transform.root.GetComponent<ParentComponent>()._popUpManager;
         _playNANOO = GameObject.Find("PlayNANOO").GetComponent<PlayNANOO.Plugin>();
         _playNANOOHandler = GameObject.Find("PlayNANOO").GetComponent<PlayNANOO.EventHandler>();
+    }
+
+    /// <summary>
+    /// Reads the server's game info (ObraNix) once the scene starts; a Play scene started
+    /// without the title has no UUID or nickname yet.
+    /// </summary>
+    private void Start()
+    {
+        ES2Data save = ES2.LoadAll("Save.txt");
+        if (save.TagExists("UUID"))
+            _obraNix.GameUUID = save.Load<string>("UUID");
+        if (save.TagExists("NickName"))
+            _obraNix.GameNickname = save.Load<string>("NickName");
+        _obraNix.VersionCode = _versionCode;
+        _obraNix.Init();
     }
 
     public void PostboxItem(bool open)

@@ -47,8 +47,7 @@ public class SaveLoadData : MonoBehaviour
 
     /// <summary>
     /// The "Save" pref equal to 1 forces a restore from the encrypted backup. The same restore
-    /// happens when the level tag is missing or below 2. Every such path returns early, so neither
-    /// Load nor the autosave loop runs.
+    /// happens when the level tag is missing or below 2. The restored save is then loaded.
     /// </summary>
     void Start()
     {
@@ -59,17 +58,14 @@ public class SaveLoadData : MonoBehaviour
             {
                 PlayerPrefs.SetInt("Save", 0);
                 ResetData();
-                return;
             }
             else if (!_es2data.TagExists("MMTLv0"))
             {
                 ResetData();
-                return;
             }
             else if (_es2data.Load<int>("MMTLv0") < 2)
             {
                 ResetData();
-                return;
             }
         }
         Load();
@@ -82,6 +78,7 @@ public class SaveLoadData : MonoBehaviour
         // keep it in sync.
         string json = easy.Crypto.decrypt(ES2.LoadRaw(_extraSaveFileName01), _passWord);
         _naNooManager.JsonLoad(json);
+        _es2data = ES2.LoadAll(_saveName);
     }
 
     /// <summary>

@@ -168,7 +168,9 @@ public class WeaponBook : MonoBehaviour
             } 
             for (int i = 0; i < count; i++)
             {
-                _reward[es2data.Load<int>(_saveName + i)].SetActive(true);
+                int level = es2data.Load<int>(_saveName + i);
+                _reward[level].SetActive(true);
+                _rewardState[level] = 1;
             }
         }
         if (es2data.TagExists("Review")) //개편 리뷰 보안 
