@@ -67,9 +67,9 @@ public static class Host
         obj.SendMessage("OnMouseDown");
         PlayerLoop.Step(0.05f);
         Input.mousePosition = to;
-        obj.SendMessage("OnMouseDrag");
+        obj.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
         PlayerLoop.Step(0.05f);
-        obj.SendMessage("OnMouseUp");
+        obj.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
         PlayerLoop.Step(0.05f);
     }
 

@@ -420,7 +420,7 @@ public static partial class Scenes
             BtnAni btn = Add<BtnAni>("Btn" + num, _root);
             btn._num = num;
             btn._playerState = parent._playerState;
-            btn._goblineShop = _popUpManager._goblineShop[0];
+            btn._goblineShop = _popUpManager._goblineShop[num == 61 ? 1 : 0];
             btn._story = _story;
             btn._renreViaManager = _renreVia;
             btn._clickPannel = _clickPannel;

@@ -101,8 +101,6 @@ public class MenuTests
         finally
         {
             Screen.height = 1920;
-            // This Play ran no frame, so its ad handler (a stand-in's static) would fail later tests.
-            MobvistaManager.onRewardedVideoClosedEvent = null;
         }
     }
 

@@ -86,7 +86,7 @@ public class SaveCloudTests
     {
         Fresh.Start("Play");
         ES2.Save(35, "Save.txt?tag=SNUM");
-        Fresh.Run("load Play", "wait 301");
+        Fresh.Run("wait 0.05", "load Play", "wait 301");
         Assert.True(Shown("LoadText3"));
         Assert.Equal(0, ES2.Load<int>("Save.txt?tag=SNUM"));
 
@@ -177,7 +177,7 @@ public class SaveCloudTests
         string info = "{'service':{'aos':{'block_version':'10','update':true,'latest_version':12}},'ad':[{'ad':'v','service':true,'probability':40}],"
             + "'crosspromotion':{'probability':100,'en_US':[{'package':'p','probability':100,'image':'i','image_width':'1','image_height':'1'}]}}";
         Server("{'storage':{'NANOO_GAME_INFO':'" + info.Replace("'", "\\'") + "'}}");
-        Fresh.Run("load Play", "wait 0.1");
+        Fresh.Run("wait 0.05", "load Play", "wait 0.1");
         ObraNix.Plugin plugin = Get<ObraNix.Plugin>("ObraNix");
         Assert.True(plugin.GetBlock() && plugin.GetUpdate());
         Assert.Equal(40, plugin.GetADPercent("v"));
