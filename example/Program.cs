@@ -7,8 +7,16 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Program
 {
-    public static void Main()
+    /// <summary>
+    /// Optional arguments: the screen's width and height in pixels.
+    /// </summary>
+    public static void Main(string[] args)
     {
+        if (args.Length == 2)
+        {
+            UnityEngine.Screen.width = int.Parse(args[0]);
+            UnityEngine.Screen.height = int.Parse(args[1]);
+        }
         Scenes.Register();
         SceneManager.LoadScene("Intro");
         string line;
