@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// What Unity does for a player: taps (send), drags, time passing, scene loads, pause and quit.
+/// What Unity does for a player: taps, clip events (send), drags, time passing, scene loads, pause and quit.
 /// </summary>
 public static class Host
 {
@@ -22,6 +22,10 @@ public static class Host
         {
             case "wait":
                 PlayerLoop.Run(ParseFloat(words[1]));
+                break;
+            case "tap":
+                Tap(Find(words[1]));
+                PlayerLoop.Step(0.05f);
                 break;
             case "send":
                 Find(words[1]).SendMessage(words[2], words.Length > 3 ? ParseArg(words[3]) : null);
@@ -59,6 +63,17 @@ public static class Host
         if (obj == null)
             throw new ArgumentException("no active object " + name);
         return obj;
+    }
+
+    /// <summary>
+    /// A tap reaches only an enabled button of an active object, as Unity's event system does.
+    /// </summary>
+    private static void Tap(GameObject obj)
+    {
+        Button button = obj.GetComponent<Button>();
+        if (button == null || !button.enabled)
+            throw new ArgumentException("no enabled button " + obj.name);
+        button.onClick.Invoke();
     }
 
     private static void Drag(GameObject obj, Vector3 to)

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
@@ -34,7 +35,6 @@ public static partial class Scenes
         player._moveSpeedRate = new int[2];
         player._warriorImage = Add<Image>("WarriorImage", _root);
         player._warriorSprites = Sprites("Warrior", 2);
-        player._buyBtn = Make("BuyWarriorBtn", _root, false);
         player._warriorAni = new Animator[2];
         for (int w = 0; w < 2; w++)
         {
@@ -58,7 +58,8 @@ public static partial class Scenes
         AniEvent lightningEvent = player._lightningPrefab.AddComponent<AniEvent>();
         lightningEvent._playerState = player;
         lightningEvent._gameManager = _gameManager;
-        player._skillOnOff = new SkillOnOff[] { Skill("CrazySkill", 60f, player), Skill("AnvilSkill", 120f, player) };
+        player._skillOnOff = new SkillOnOff[] { Skill("CrazySkill", 60f, player, () => player.CrazyAttackStart(false)),
+            Skill("AnvilSkill", 120f, player, _gameManager.AnvilSkillStart) };
         player._skillOnOff[1]._skillNum = 1;
 
         BackgroundMove background = Add<BackgroundMove>("Background", _root);
@@ -113,17 +114,22 @@ public static partial class Scenes
         stageEvent._popUpManager = _popUpManager;
         stage._background = Many("Background", Chapters, _root, false);
         stage._dungenPannel = PopUp("DungenPannel").gameObject;
+        Buttons(stage._dungenPannel, 16, 17);
         stage._chapterOpenLevel = new int[] { 0, 5, 10, 15, 20, 25, 30, 35 };
         stage._chapNum = 1;
     }
 
-    private static SkillOnOff Skill(string name, float cooldown, PlayerState player)
+    /// <summary>
+    /// A skill's timer; its button starts the skill and is disabled during the cooldown.
+    /// </summary>
+    private static SkillOnOff Skill(string name, float cooldown, PlayerState player, UnityAction start)
     {
         SkillOnOff skill = Timer<SkillOnOff>(name, cooldown);
         skill._remainTime = 0f;
         skill._playerState = player;
         skill._alram = Make(name + "Ready", skill.gameObject, false);
         skill._skillBtn = Add<Button>(name + "Btn", skill.gameObject);
+        skill._skillBtn.onClick.AddListener(start);
         skill._aniBtn = Add<Button>(name + "AniBtn", skill.gameObject);
         skill._aniBtn.gameObject.AddComponent<Image>();
         return skill;
@@ -173,7 +179,12 @@ public static partial class Scenes
         OptionManager option = parent._optionManager;
         option._reviewPopUp = PopUp("ReviewPopUp");
         option._ratePopUp = PopUp("RatePopUp");
+        Buttons(option._ratePopUp.gameObject, 22);
         option._visitMark = Many("VisitMark", 3, gm._mainPanel[6], true);
+        Buttons(gm._mainPanel[6], 38, 39, 40, 49, 50, 51);
+        Buttons(gm._mainPanel[9], 70, 71, 72, 73);
+        parent._playerState._buyBtn = _buttons[73];
+        _buttons[73].SetActive(false);
         option._storeUrl = "market://details?id=GAME_PACKAGE";
         _story = Add<Story>("Story", _root);
         _story._storyPopUp = PopUp("StoryPopUp");
@@ -219,6 +230,7 @@ public static partial class Scenes
         renrevia._forumPopUp = PopUp("ForumPopUp");
         renrevia._forumTitle = MakeText("ForumTitle", renrevia._forumPopUp.gameObject);
         renrevia._forumText = MakeText("ForumText", renrevia._forumPopUp.gameObject);
+        Buttons(renrevia._forumPopUp.gameObject, 53);
         renrevia._helpUrl = "https://example.invalid/help";
         renrevia._forumUrl = "https://example.invalid/forum";
         renrevia._versionCode = 10;
@@ -286,6 +298,7 @@ public static partial class Scenes
         coinBox._itemMove = 5;
         coinBox._price = 50;
         coinBox._buyBtnImage = Add<Image>("CoinBoxBtn", coinBox.gameObject);
+        Buttons(shopPanel, 30, 31, 32, 33, 34, 35, 36, 56, 58, 59, 63, 65, 67, 68, 75);
 
         ShopManager shop = _shopManager = Add<ShopManager>("ShopManager", _root);
         shop._productId = new string[15];
@@ -319,12 +332,12 @@ public static partial class Scenes
         buff._shopBuffIcon = buffIcon;
         buff._price = 300;
         buff._buyBtnImage = Add<Image>("ShopBuffBtnImage", buff.gameObject);
-        buff._buyBtn = Make("ShopBuffBtn", buff.gameObject);
-        buff._buyBtn.AddComponent<Button>();
+        Buttons(buff.gameObject, 37);
+        buff._buyBtn = _buttons[37];
         buff._lockBtn = Make("ShopBuffLock", buff.gameObject, false);
         buff._disCountBtn = Make("ShopBuffDisCount", buff.gameObject, false);
-        buff._disCountBtn.AddComponent<Button>();
         ShopBuff disCount = buff._disCountBtn.AddComponent<ShopBuff>();
+        buff._disCountBtn.AddComponent<Button>().onClick.AddListener(disCount.CheckPrice);
         disCount._disCount = true;
         disCount._price = 150;
         disCount._buyBtnImage = buff._disCountBtn.AddComponent<Image>();
@@ -344,10 +357,14 @@ public static partial class Scenes
         ad._addCoin = Add<WarriorUpgrade_OffAddCoin>("OffAddCoin", _root);
         ad._addCoin._offLinePopUp = PopUp("OffLinePopUp");
         ad._addCoin._offCoinText = MakeText("OffCoinText", ad._addCoin._offLinePopUp.gameObject);
+        Buttons(ad._addCoin._offLinePopUp.gameObject, 27, 28);
         ads.SetActive(true);
         StorkMove stork = _stork = Add<StorkMove>("StorkMove", _root);
         stork._stork = Make("Stork", stork.gameObject, false).transform;
         stork._treasurePopUp = PopUp("TreasurePopUp");
+        Buttons(stork._stork.gameObject, 19);
+        Buttons(stork._treasurePopUp.gameObject, 18);
+        Label(stork._stork.gameObject, stork._treasurePopUp.gameObject);
         stork._delayTime = 120f;
         stork._speed = 2f;
         stork._startX = -4f;
@@ -367,6 +384,7 @@ public static partial class Scenes
         manager._buyBtnImage = Add<Image>("ArtifactBuyBtn", artifacts);
         manager._priceText = MakeText("ArtifactPrice", artifacts);
         manager._priceBtn = manager._buyBtnImage.gameObject.AddComponent<Button>();
+        manager._priceBtn.onClick.AddListener(manager.CheckPrice);
         manager._artifacts = new Artifact_03[_artifactTypes.Length];
         for (int i = 0; i < _artifactTypes.Length; i++)
             manager._artifacts[i] = Artifact(i, artifacts, parent);
@@ -410,17 +428,29 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// One object a button, "Btn" + its number, that runs BtnAni.AniEndEvent at the end of its
-    /// press clip; every button sees the managers, and the close buttons their popup.
+    /// The buttons that a popup or panel holds, made in it; BuildButtons makes the others.
+    /// </summary>
+    private static void Buttons(GameObject holder, params int[] nums)
+    {
+        foreach (int num in nums)
+            _buttons[num] = Make("Btn" + num, holder);
+    }
+
+    /// <summary>
+    /// One object a button, "Btn" + its number, whose tap runs BtnAni.AniEndEvent (the end of its
+    /// press clip); every button sees the managers, and a button in a popup closes that popup.
+    /// Those its popup or panel does not hold are under the root; 60 and 61 are the goblin shop's.
     /// </summary>
     private static void BuildButtons(ParentComponent parent)
     {
         for (int num = 0; num <= 75; num++)
         {
-            BtnAni btn = Add<BtnAni>("Btn" + num, _root);
+            if (num == 60 || num == 61)
+                continue;
+            GameObject obj = _buttons[num] != null ? _buttons[num] : Make("Btn" + num, _root);
+            BtnAni btn = obj.AddComponent<BtnAni>();
             btn._num = num;
             btn._playerState = parent._playerState;
-            btn._goblineShop = _popUpManager._goblineShop[num == 61 ? 1 : 0];
             btn._story = _story;
             btn._renreViaManager = _renreVia;
             btn._clickPannel = _clickPannel;
@@ -434,14 +464,11 @@ public static partial class Scenes
             btn._popUpManager = _popUpManager;
             btn._stageManager = parent._stageManager;
             btn._addCoin = _adManager._addCoin;
-            btn._animator = btn.gameObject.AddComponent<Animator>();
-            if (num == 16 || num == 17)
-                btn._animator = parent._stageManager._dungenPannel.GetComponent<Animator>();
-            if (num == 22)
-                btn._animator = parent._optionManager._ratePopUp;
-            if (num == 24)
-                btn._animator = _popUpManager._rewardAlramPopUp;
-            btn._button = btn.gameObject.AddComponent<Button>();
+            btn._animator = obj.transform.parent.GetComponent<Animator>();
+            if (btn._animator == null)
+                btn._animator = obj.AddComponent<Animator>();
+            btn._button = obj.AddComponent<Button>();
+            btn._button.onClick.AddListener(btn.AniEndEvent);
             btn._equipWeapon = parent._equips;
             btn._weaponBook = parent._weaponBook;
         }

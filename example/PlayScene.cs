@@ -18,6 +18,7 @@ public static partial class Scenes
     private static List<GameObject> _prefabs;
     private static GameManager _gameManager;
     private static PopUpManager _popUpManager;
+    private static GameObject[] _buttons;
 
     private static void BuildPlay(bool tutorial)
     {
@@ -25,6 +26,7 @@ public static partial class Scenes
         _root = Make(tutorial ? "Tutorial" : "Play", null, false);
         _pool = Make("Pool", null, false);
         _prefabs = new List<GameObject>();
+        _buttons = new GameObject[76];
         ParentComponent parent = _root.AddComponent<ParentComponent>();
         _root.AddComponent<BigNumber>();
         CheckPriceColor priceColor = _root.AddComponent<CheckPriceColor>();
@@ -169,6 +171,7 @@ public static partial class Scenes
         pop._goblineCautionText = Messages("GoblineCaution", 2, pop._goblineCautionPopUp);
         pop._buffMailPopUp = PopUp("BuffMailPopUp");
         pop._buffMailText = Messages("BuffMail", 2, pop._buffMailPopUp);
+        Buttons(pop._buffMailPopUp.gameObject, 26);
         pop._buffPopUp = new Animator[2];
         pop._buffTimerText = new Text[2];
         for (int i = 0; i < 2; i++)
@@ -177,6 +180,7 @@ public static partial class Scenes
             pop._buffTimerText[i] = MakeText("BuffTimer" + i, pop._buffPopUp[i].gameObject);
         }
         pop._rewardAlramPopUp = PopUp("RewardAlramPopUp");
+        Buttons(pop._rewardAlramPopUp.gameObject, 24);
         pop._loadingPopUp = Make("LoadingPopUp", _root, false);
         pop._goblineShopPopUp = PopUp("GoblineShopPopUp");
         pop._goblineShop = new GoblineShop[4];
@@ -188,6 +192,8 @@ public static partial class Scenes
             BtnAni buy = shop._priceBtn[0].AddComponent<BtnAni>();
             buy._num = i == 0 ? 60 : 61;
             buy._goblineShop = shop;
+            buy._button = shop._priceBtn[0].AddComponent<Button>();
+            buy._button.onClick.AddListener(buy.AniEndEvent);
             shop._priceText = MakeText("GoblinePriceText" + i, shop.gameObject);
             shop._itemImage = Add<Image>("GoblineItem" + i, shop.gameObject);
             pop._goblineShop[i] = shop;
@@ -307,6 +313,7 @@ public static partial class Scenes
             petPrefab.AddComponent<Animator>().AddEvent("Attack", 0.2f, "PetAttack");
             petPrefab.AddComponent<AniEvent>()._pet = body;
             pet._pets[i] = petPrefab;
+            Label(petPrefab);
         }
 
         EquipStar star = parent._equipStar;
@@ -388,9 +395,14 @@ public static partial class Scenes
         {
             book._image[i] = Add<Image>("BookSlot" + equip._type + "_" + (i + 1), book.gameObject);
             book._image[i].sprite = sprites[i];
-            book._image[i].gameObject.AddComponent<Button>();
+            // A tier's button is enabled once the tier is reached; its reward button shows while the reward waits.
+            int tier = i + 1;
+            Button slot = book._image[i].gameObject.AddComponent<Button>();
+            slot.enabled = false;
+            slot.onClick.AddListener(() => book.ClickBookBtn(tier));
             book._hideBox[i] = Make("BookHide" + equip._type + "_" + (i + 1), book._image[i].gameObject);
             book._reward[i] = Make("BookReward" + equip._type + "_" + (i + 1), book._image[i].gameObject, false);
+            book._reward[i].AddComponent<Button>().onClick.AddListener(() => book.ClickRewardBtn(tier));
             book._achieveId[i] = "ACHIEVEMENT_" + equip._type + "_" + (i + 1);
         }
         book._fxObjPool = Add<FxObjPool>("BookFx" + equip._type, book.gameObject);

@@ -20,8 +20,18 @@ public static class Program
         Scenes.Register();
         SceneManager.LoadScene("Intro");
         string line;
-        while ((line = Console.ReadLine()) != null && Host.Execute(line))
+        bool running = true;
+        while (running && (line = Console.ReadLine()) != null)
         {
+            // A tap or a send that finds no active object or enabled button is refused.
+            try
+            {
+                running = Host.Execute(line);
+            }
+            catch (ArgumentException e) when (e.TargetSite.DeclaringType == typeof(Host))
+            {
+                Console.WriteLine(e.Message);
+            }
         }
     }
 }

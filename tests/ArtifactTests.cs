@@ -25,7 +25,7 @@ public class ArtifactTests
     public void RollSpendsFifteenDiamondsAndShowsTheArtifact()
     {
         ParentComponent parent = Play(20, 0);
-        Fresh.Run("send ArtifactManager CheckPrice");
+        Fresh.Run("tap ArtifactBuyBtn");
 
         Assert.Equal(5, parent._gameManager._diamond);
         Assert.Equal(5, ES2.Load<double>("Save.txt?tag=Dia"));
@@ -33,7 +33,7 @@ public class ArtifactTests
         Assert.Equal(rolled._name.text, GameObject.Find("ArtifactName").GetComponent<Text>().text);
         Assert.Equal(1, ES2.Load<int>("Save.txt?tag=" + rolled._saveName + rolled._saveNum));
 
-        Fresh.Run("send ArtifactManager CheckPrice");
+        Fresh.Run("tap ArtifactBuyBtn");
         Assert.Equal(5, parent._gameManager._diamond);
         Assert.NotNull(GameObject.Find("CautionText1"));
     }
@@ -43,7 +43,7 @@ public class ArtifactTests
     {
         Play(900, 0);
         for (int i = 0; i < 60; i++)
-            Fresh.Run("send ArtifactManager CheckPrice");
+            Fresh.Run("tap ArtifactBuyBtn");
 
         Artifact_03[] artifacts = Artifacts();
         Assert.Equal(0, artifacts[0]._curLevel + artifacts[1]._curLevel + artifacts[2]._curLevel);
@@ -56,7 +56,7 @@ public class ArtifactTests
         for (int i = 0; i < 75; i++)
             Fresh.Run("send WarriorLevel ClickUpgrade");
         for (int i = 0; i < 200; i++)
-            Fresh.Run("send ArtifactManager CheckPrice");
+            Fresh.Run("tap ArtifactBuyBtn");
 
         GameManager gm = parent._gameManager;
         PlayerState player = parent._playerState;
@@ -64,6 +64,7 @@ public class ArtifactTests
         for (int t = 0; t < 4; t++)
             wp[t] = parent._equips[t].GetComponent<PlayerWpState>();
         Assert.Equal("Max", GameObject.Find("ArtifactPrice").GetComponent<Text>().text);
+        Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap ArtifactBuyBtn"));
         Assert.Equal(0, gm._diamond);
         Assert.Equal(10, parent._generator._crazyModeRate);
         Assert.Equal(10, parent._generator._artifactBonus);
@@ -90,7 +91,7 @@ public class ArtifactTests
     public void ArtifactLevelsAreSavedLoadedAndInTheCloudDictionary()
     {
         Play(45, 0);
-        Fresh.Run("send ArtifactManager CheckPrice", "send ArtifactManager CheckPrice", "send ArtifactManager CheckPrice");
+        Fresh.Run("tap ArtifactBuyBtn", "tap ArtifactBuyBtn", "tap ArtifactBuyBtn");
         int[] levels = System.Array.ConvertAll(Artifacts(), a => a._curLevel);
         Fresh.Run("send RenreViaManager StorageSave", "wait 1");
         string json = JsonNode.Parse(File.ReadAllText(Application.persistentDataPath + "/PlayNANOO.json"))["storage"][Social.localUser.id].GetValue<string>();

@@ -99,22 +99,23 @@ public class BattleTests
     public void OpenChapterIsChosenLockedOneWarnsDungeonRunsAndProgressIsSaved()
     {
         Start();
-        Fresh.Run("wait 2", "send Btn12 AniEndEvent");
+        Fresh.Run("wait 2", "tap Btn12");
         Assert.True(Caution(0));
         Assert.Equal(1, _gen._curChapter);
 
         for (int i = 0; i < 5; i++)
             _p._stageManager.CheckMapLevel();
-        Fresh.Run("send Btn12 AniEndEvent", "send Btn9 AniEndEvent", "wait 2");
+        Fresh.Run("tap Btn12", "tap Btn9", "wait 2");
         Assert.Equal(2, _gen._curChapter);
         Assert.StartsWith("Monster2_", Monster().name);
         Assert.True(_p._stageManager._background[1].activeSelf);
         Assert.False(_p._stageManager._background[0].activeSelf);
 
-        Fresh.Run("send Btn10 AniEndEvent", "send Btn16 AniEndEvent", "wait 2");
+        Assert.Throws<ArgumentException>(() => Fresh.Run("tap Btn16"));
+        Fresh.Run("tap Btn10", "tap Btn16", "wait 2");
         Assert.True(_gen._special);
         Assert.False(_p._stageManager._dungenPannel.activeSelf);
-        Fresh.Run("send Btn17 AniEndEvent", "wait 2");
+        Fresh.Run("tap Btn10", "tap Btn17", "wait 2");
         Assert.False(_gen._special);
 
         Fresh.Run("pause", "load Play", "wait 2");
@@ -132,7 +133,7 @@ public class BattleTests
         player._criticalRate = new int[2];
         player._doubleAttackRate = 0;
         Sword(0);
-        Fresh.Run("send PlayerState CrazyAttackStart false");
+        Fresh.Run("tap CrazySkillBtn");
         Assert.Equal("00:45", GameObject.Find("CrazySkillTime").GetComponent<Text>().text);
         Monster()._curHp = 1e9;
         player.Attack();
@@ -147,7 +148,7 @@ public class BattleTests
         Sword(0);
         Assert.Equal(0, Stars());
         // The skill itself drops one star; its auto merges drop more.
-        Fresh.Run("send GameManager AnvilSkillStart", "wait 1");
+        Fresh.Run("tap AnvilSkillBtn", "wait 1");
         Assert.Equal("00:59", GameObject.Find("AnvilSkillTime").GetComponent<Text>().text);
         Assert.Equal(1, Stars());
         Sword(0);

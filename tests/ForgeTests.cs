@@ -119,7 +119,7 @@ public class ForgeTests
         StartWithTwo();
         Sword._combineStarRate = 1000;
         DragOnto("Sword1");
-        Fresh.Run("send GameManager AnvilSkillStart", "wait 1");
+        Fresh.Run("tap AnvilSkillBtn", "wait 1");
         Assert.Equal(2, Pieces().FindAll(p => p.name == "Star").Count);
         Sword._maxMakeTearLevel = 10;
         DragOnto("Star");
@@ -131,7 +131,11 @@ public class ForgeTests
     public void StarBonusRollGivesOneTierMore()
     {
         StartWithTwo();
-        Fresh.Run("send GameManager AnvilSkillStart", "send GameManager AnvilSkillStart", "wait 1");
+        SkillOnOff anvil = GameObject.Find("AnvilSkill").GetComponent<SkillOnOff>();
+        Fresh.Run("tap AnvilSkillBtn");
+        Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap AnvilSkillBtn"));
+        anvil._remainTime = 0f;
+        Fresh.Run("wait 1", "tap AnvilSkillBtn", "wait 1");
         EquipStar star = GameObject.Find("EquipStar").GetComponent<EquipStar>();
         Sword._maxMakeTearLevel = 7;
         for (int i = 0; i < 6; i++)
@@ -149,7 +153,9 @@ public class ForgeTests
         Fresh.Run("pause", "load Play", "wait 1");
         WeaponBook book = GameObject.Find("Book0").GetComponent<WeaponBook>();
         Assert.True(book._reward[1].activeSelf);
-        Fresh.Run("send Book0 ClickRewardBtn 2", "send Book0 ClickBookBtn 2");
+        Fresh.Run("tap BookReward0_2", "tap BookSlot0_2");
+        Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap BookReward0_2"));
+        Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap BookSlot0_4"));
         Assert.Equal(10, Gm._diamond);
         Assert.False(book._reward[1].activeSelf);
         Assert.Equal("Sword 2", GameObject.Find("BookName").GetComponent<UnityEngine.UI.Text>().text);

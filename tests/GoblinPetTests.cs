@@ -89,7 +89,8 @@ public class GoblinPetTests
         gm._diamond = 25;
         gm._coin = 1000;
 
-        Fresh.Run("send GoblinePrice0_0 AniEndEvent", "send Btn60 AniEndEvent", "send GoblinePrice1_0 AniEndEvent");
+        Fresh.Run("tap GoblinePrice0_0", "tap GoblinePrice1_0");
+        Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap GoblinePrice0_0"));
         Assert.Equal(15, gm._diamond);
         Assert.Equal("15", gm._diamondText.text);
         Assert.Equal(1000 - price, gm._coin);
@@ -103,9 +104,9 @@ public class GoblinPetTests
     {
         OpenShop();
         Root._gameManager._coin = 0;
-        Fresh.Run("send GoblinePrice0_0 AniEndEvent");
+        Fresh.Run("tap GoblinePrice0_0");
         Assert.NotNull(GameObject.Find("GoblineCautionText1"));
-        Fresh.Run("send GoblinePrice1_0 AniEndEvent");
+        Fresh.Run("tap GoblinePrice1_0");
         Assert.NotNull(GameObject.Find("GoblineCautionText0"));
         Assert.Equal(0, Bags());
     }

@@ -17,20 +17,20 @@ public class MenuTests
         GameManager gm = Root()._gameManager;
         ClickPannel pannel = GameObject.Find("ClickPannel").GetComponent<ClickPannel>();
         Assert.NotNull(GameObject.Find("ClickPlayer"));
-        Fresh.Run("send GameManager ClickMainBtn 2", "send Btn3 AniEndEvent");
+        Fresh.Run("send GameManager ClickMainBtn 2", "tap Btn3");
         Assert.True(gm._mainPanel[5].activeSelf && pannel._bookPanel[2].activeSelf);
         Assert.False(gm._mainPanel[0].activeSelf || pannel._bookPanel[0].activeSelf);
         Assert.Null(GameObject.Find("ClickPlayer"));
-        Fresh.Run("send Btn2 AniEndEvent", "send Btn6 AniEndEvent", "send Btn39 AniEndEvent");
+        Fresh.Run("tap Btn2", "tap Btn6", "tap Btn39");
         Assert.True(gm._moreMenu.activeSelf && pannel._optionPanel[1].activeSelf && pannel._backBtn.activeSelf);
-        Fresh.Run("send Btn40 AniEndEvent", "send Btn52 AniEndEvent");
+        Fresh.Run("tap Btn40", "tap Btn52");
         Assert.False(pannel._backBtn.activeSelf);
         Assert.NotNull(GameObject.Find("StoryPopUp"));
-        Fresh.Run("send Btn7 AniEndEvent", "send Btn2 AniEndEvent");
+        Fresh.Run("tap Btn7", "tap Btn2");
         Assert.True(gm._mainPanel[2].activeSelf && gm._tapForder[2].activeSelf && !gm._moreMenu.activeSelf);
         Fresh.Run("send GameManager ClickMainBtn 3");
         Assert.NotNull(GameObject.Find("PetMark"));
-        Fresh.Run("send Btn1 AniEndEvent");
+        Fresh.Run("tap Btn1");
         Assert.Null(GameObject.Find("PetMark"));
         Assert.NotNull(GameObject.Find("ClickPlayer"));
     }
@@ -44,11 +44,11 @@ public class MenuTests
         StringWriter output = new StringWriter();
         Console.SetOut(output);
         Social.authenticateFails = true;
-        Fresh.Run("send Btn42 AniEndEvent");
+        Fresh.Run("tap Btn42");
         Social.authenticateFails = false;
         bool failed = pop._failText[5].activeSelf;
-        Fresh.Run("send Btn20 AniEndEvent", "send Btn22 AniEndEvent", "wait 1", "send Btn23 AniEndEvent", "send Btn24 AniEndEvent",
-            "send Btn49 AniEndEvent", "send Btn41 AniEndEvent", "send Btn41 AniEndEvent", "send Btn43 AniEndEvent", "send Btn54 AniEndEvent");
+        Fresh.Run("tap Btn20", "tap Btn22", "wait 1", "tap Btn23", "tap Btn24",
+            "tap Btn6", "tap Btn49", "tap Btn41", "tap Btn41", "tap Btn43", "tap Btn54");
         Console.SetOut(console);
         string text = output.ToString();
         Assert.True(failed);
@@ -67,13 +67,14 @@ public class MenuTests
         Fresh.Start("Play");
         ParentComponent root = Root();
         PlayerState player = root._playerState;
-        Fresh.Run("send Btn69 AniEndEvent", "send Btn70 AniEndEvent", "send Btn72 AniEndEvent", "send Btn73 AniEndEvent");
+        Fresh.Run("tap Btn69", "tap Btn70", "tap Btn72", "tap Btn73");
         Assert.True(root._gameManager._mainPanel[9].activeSelf && player._buyBtn.activeSelf);
         Assert.Equal(0, player._warriorId);
         Assert.True(root._popUpManager._cautionText[1].activeSelf);
         root._gameManager._diamond = 500;
         root._equips[0]._objectSprite[0].sprite = new Sprite("Sword3");
-        Fresh.Run("send Btn73 AniEndEvent", "send Btn72 AniEndEvent");
+        Fresh.Run("tap Btn73", "tap Btn72");
+        Assert.Throws<ArgumentException>(() => Fresh.Run("tap Btn73"));
         Assert.Equal(200, root._gameManager._diamond);
         Assert.False(player._buyBtn.activeSelf);
         Assert.Equal(1, player._warriorId);

@@ -57,7 +57,7 @@ public class SaveCloudTests
     public void PlayedGameComesBackAfterQuitTwice()
     {
         Fresh.Start("Play");
-        Fresh.Run(Make, "wait 1", Make, "wait 1", Make, "wait 400", "send Book0 ClickRewardBtn 2", "send WarriorLevel ClickUpgrade", "send ArtifactManager CheckPrice");
+        Fresh.Run(Make, "wait 1", Make, "wait 1", Make, "wait 400", "tap BookReward0_2", "send WarriorLevel ClickUpgrade", "tap ArtifactBuyBtn");
         string played = State();
         Assert.Equal(1, Get<WarriorUpgrade_Level>("WarriorLevel")._curLevel);
         Fresh.Run("quit", "load Play", "wait 0.05");
@@ -105,10 +105,10 @@ public class SaveCloudTests
     public void CloudSaveThenLoadBringsTheUploadBack()
     {
         Fresh.Start("Play");
-        Fresh.Run(Make, "wait 1", "send Btn47 AniEndEvent", "wait 0.1");
+        Fresh.Run(Make, "wait 1", "tap Btn47", "wait 0.1");
         Assert.True(Shown("LoadText1"));
         string uploaded = State();
-        Fresh.Run(Make, "wait 1", "send Btn48 AniEndEvent", "wait 0.1");
+        Fresh.Run(Make, "wait 1", "tap Btn48", "wait 0.1");
         Assert.True(Shown("LoadText2"));
         Fresh.Run("wait 2");
         Assert.Equal(uploaded, State());
@@ -120,10 +120,10 @@ public class SaveCloudTests
         Fresh.Start("Play");
         ES2.Save("u-1", "Save.txt?tag=UUID");
         Social.authenticateFails = true;
-        Fresh.Run("send Btn47 AniEndEvent");
+        Fresh.Run("tap Btn47");
         bool failShown = Shown("FailText5");
         Get<RenreViaManager>("RenreViaManager")._test = true;
-        Fresh.Run("send Btn47 AniEndEvent", "wait 0.1");
+        Fresh.Run("tap Btn47", "wait 0.1");
         Social.authenticateFails = false;
         Assert.True(failShown);
         Assert.Contains("\"u-1\"", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayNANOO.json")));
@@ -134,7 +134,7 @@ public class SaveCloudTests
     {
         Fresh.Start("Play");
         Server("{'postbox':[{'uid':'a','item_code':'opendia','item_count':50,'expire_sec':190000,'message':'Hi'},{'uid':'b','item_code':'buff','item_count':30,'expire_sec':7200}]}");
-        Fresh.Run("send Btn4 AniEndEvent", "wait 0.1");
+        Fresh.Run("tap Btn4", "wait 0.1");
         Transform list = Get<Transform>("MailContent");
         Assert.Equal(2, list.childCount);
         Assert.Equal("2d 4h", list.GetChild(0).GetComponent<Mail>()._limitTimeText.text);
@@ -146,7 +146,7 @@ public class SaveCloudTests
         Assert.True(Shown("ShopBuffIcon"));
 
         Server("{'postbox':[{'uid':'c','item_code':'buff','item_count':30,'expire_sec':7200}]}");
-        Fresh.Run("send Btn4 AniEndEvent", "wait 0.1", "send Mail2(Clone) ClickGetBtn", "wait 0.1");
+        Fresh.Run("tap Btn4", "wait 0.1", "send Mail2(Clone) ClickGetBtn", "wait 0.1");
         Assert.True(Shown("BuffMailText0"));
     }
 
@@ -157,16 +157,16 @@ public class SaveCloudTests
         ES2.Save("u-1", "Save.txt?tag=UUID");
         ES2.Save("Me", "Save.txt?tag=NickName");
         Server("{'coupons':{'GIFT':{'item_code':'coin','item_count':9,'expire_sec':3600}},'forum':[{'title':'News','summary':'Open'}]}");
-        Fresh.Run("send CouponText set_text GIFT", "send Btn55 AniEndEvent", "wait 0.2");
+        Fresh.Run("send CouponText set_text GIFT", "tap Btn55", "wait 0.2");
         Assert.Equal("9 Coins", Get<Text>("MailCount").text);
-        Fresh.Run("send Btn55 AniEndEvent", "wait 0.1");
+        Fresh.Run("tap Btn55", "wait 0.1");
         Assert.True(Shown("FailText1"));
 
-        Fresh.Run("send Btn57 AniEndEvent", "wait 0.2");
+        Fresh.Run("tap Btn57", "wait 0.2");
         Assert.Equal("1. Me 0", Get<Text>("Ranking0").text);
-        Fresh.Run("send Btn5 AniEndEvent", "wait 0.1");
+        Fresh.Run("tap Btn5", "wait 0.1");
         Assert.Equal("Open", Get<Text>("ForumText").text);
-        Fresh.Run("send Btn53 AniEndEvent");
+        Fresh.Run("tap Btn53");
         Assert.False(Shown("ForumPopUp"));
     }
 

@@ -42,15 +42,16 @@ public class ShopTests
         ParentComponent p = Play(1000);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayNANOO.json"),
             "{\"postbox\":[{\"uid\":\"1\",\"item_code\":\"buff\",\"item_count\":30,\"expire_sec\":60}]}");
-        Fresh.Run("send GameManager ClickMainBtn 4", "send Btn4 AniEndEvent", "wait 1", "send Mail2(Clone) ClickGetBtn", "wait 1");
+        Fresh.Run("send GameManager ClickMainBtn 4", "tap Btn4", "wait 1", "send Mail2(Clone) ClickGetBtn", "wait 1");
         ShopBuff buff = GameObject.Find("ShopBuff").GetComponent<ShopBuff>();
         Assert.InRange(buff._shopBuffIcon._remainTime, 1790, 1800);
+        Assert.Throws<ArgumentException>(() => Fresh.Run("tap Btn37"));
         Assert.Equal(5f, p._gameManager._autoMakeOnOff._delayTime);
 
         buff._shopBuffIcon._remainTime = 181;
         Fresh.Run("wait 3");
         Assert.True(p._popUpManager._buffPopUp[0].gameObject.activeSelf);
-        Fresh.Run("send ShopBuffDisCount CheckPrice");
+        Fresh.Run("tap ShopBuffDisCount");
         Assert.Equal(850, p._gameManager._diamond);
         Assert.InRange(buff._shopBuffIcon._remainTime, 3770, 3780);
 
@@ -60,7 +61,7 @@ public class ShopTests
         Assert.True(buff._buyBtn.activeSelf);
         Assert.Equal(10f, p._gameManager._autoMakeOnOff._delayTime);
 
-        Fresh.Run("send Btn37 AniEndEvent", "wait 1");
+        Fresh.Run("tap Btn37", "wait 1");
         Assert.Equal(550, p._gameManager._diamond);
         Assert.InRange(buff._shopBuffIcon._remainTime, 3590, 3600);
         Assert.Equal(5f, p._gameManager._autoMakeOnOff._delayTime);
@@ -83,20 +84,22 @@ public class ShopTests
         ParentComponent p = Play(0);
         GameManager gm = p._gameManager;
         StorkMove stork = GameObject.Find("StorkMove").GetComponent<StorkMove>();
+        Assert.Throws<ArgumentException>(() => Fresh.Run("tap Btn18"));
+        Assert.Throws<ArgumentException>(() => Fresh.Run("tap Btn19"));
         Fresh.Run("wait 121");
         Assert.True(stork._stork.gameObject.activeSelf);
-        Fresh.Run("send Btn19 AniEndEvent");
+        Fresh.Run("tap Btn19");
         Assert.False(stork._stork.gameObject.activeSelf);
         Assert.True(stork._treasurePopUp.gameObject.activeSelf);
 
         double coin = gm._coin;
-        Fresh.Run("send Btn18 AniEndEvent");
+        Fresh.Run("tap Btn18");
         Assert.Equal(coin + gm._totalCoin * 10, gm._coin);
 
         MobvistaManager.watchToEnd = false;
         try
         {
-            Fresh.Run("send Btn18 AniEndEvent");
+            Fresh.Run("tap Btn18");
         }
         finally
         {
@@ -104,11 +107,13 @@ public class ShopTests
         }
         Assert.True(p._popUpManager._failText[0].activeSelf);
         Assert.Equal(coin + gm._totalCoin * 10, gm._coin);
+        Fresh.Run("wait 1");
+        Assert.False(stork._treasurePopUp.gameObject.activeSelf);
 
         TextWriter console = Console.Out;
         StringWriter output = new StringWriter();
         Console.SetOut(output);
-        Fresh.Run("send Btn29 AniEndEvent", "send Btn25 AniEndEvent");
+        Fresh.Run("tap Btn29", "tap Btn25");
         Console.SetOut(console);
         Assert.Contains("show offerwall", output.ToString());
         Assert.Contains("show ad AD_QuitGame", output.ToString());
@@ -123,7 +128,8 @@ public class ShopTests
         ES2.Save(DateTime.Now.AddSeconds(-100).ToString(), "Save.txt?tag=ET");
         double perSecond = gm._totalCoin / p._generator._regenDelayTime;
         double coin = gm._coin;
-        Fresh.Run("resume", "send Btn27 AniEndEvent", "send Btn27 AniEndEvent");
+        Assert.Throws<ArgumentException>(() => Fresh.Run("tap Btn27"));
+        Fresh.Run("resume", "tap Btn27", "tap Btn27");
         Assert.InRange(gm._coin - coin, 100 * perSecond, 102 * perSecond);
 
         ES2.Save(DateTime.Now.AddSeconds(-100).ToString(), "Save.txt?tag=ET");
@@ -131,7 +137,7 @@ public class ShopTests
         gm = GameObject.Find("Play").GetComponent<ParentComponent>()._gameManager;
         Assert.True(GameObject.Find("OffLinePopUp").activeSelf);
         coin = gm._coin;
-        Fresh.Run("send Btn28 AniEndEvent");
+        Fresh.Run("tap Btn28");
         Assert.InRange(gm._coin - coin, 200 * perSecond, 204 * perSecond);
     }
 
@@ -139,14 +145,14 @@ public class ShopTests
     public void ProductGrantsDiamondsOnlyWhenPaid()
     {
         ParentComponent p = Play(0);
-        Fresh.Run("send Btn30 AniEndEvent");
+        Fresh.Run("send GameManager ClickMainBtn 4", "tap Btn30");
         Assert.True(p._popUpManager._failText[1].activeSelf);
         Assert.Equal(0, p._gameManager._diamond);
 
         Store.paid = true;
         try
         {
-            Fresh.Run("send Btn30 AniEndEvent");
+            Fresh.Run("tap Btn30");
         }
         finally
         {

@@ -1,5 +1,27 @@
-// Stand-in for Unity's UI components (UnityEngine.UI): plain values that the game sets and the host reads.
+// Stand-in for Unity's UI components (UnityEngine.UI): plain values that the game sets and the host reads, and the click event a tap runs.
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        private UnityAction _calls;
+
+        public void AddListener(UnityAction call)
+        {
+            _calls += call;
+        }
+
+        public void Invoke()
+        {
+            if (_calls != null)
+                _calls();
+        }
+    }
+}
 
 namespace UnityEngine.EventSystems
 {
@@ -42,6 +64,14 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
+        /// <summary>
+        /// What a tap on the button runs, wired by the scene.
+        /// </summary>
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
     }
 
     public class Slider : Selectable
