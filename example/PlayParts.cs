@@ -280,7 +280,6 @@ public static partial class Scenes
         GameManager gm = _gameManager;
         GameObject shopPanel = gm._mainPanel[4];
         ShopItem coinBox = Add<ShopItem>("CoinBox", shopPanel);
-        coinBox.gameObject.AddComponent<OnEnableCoin>();
         coinBox._monCoinText = MakeText("CoinBoxCoin", coinBox.gameObject);
         coinBox._calculNum = 100;
         coinBox._itemMove = 5;
@@ -333,6 +332,7 @@ public static partial class Scenes
         disCount._buyBtn = buff._buyBtn;
         disCount._lockBtn = buff._lockBtn;
         disCount._disCountBtn = buff._disCountBtn;
+        buff.gameObject.AddComponent<OnEnableCoin>();
         buff.gameObject.SetActive(true);
         nanoo._shopBuff = buff;
         nanoo._goblineShop = _popUpManager._goblineShop[0];

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Sits on the coin shop, so each time it opens the shop items recompute their coin reward.
+/// Sits on the coin shop, so each time it opens the shop items recompute their coin reward and
+/// the price buttons their colour.
 /// </summary>
 public class OnEnableCoin : MonoBehaviour
 {
@@ -14,5 +15,7 @@ public class OnEnableCoin : MonoBehaviour
         {
             CheckCoinEvent();
         }
+        CheckPriceColor priceColor = transform.root.GetComponent<CheckPriceColor>();
+        priceColor.CheckColor(priceColor._buyColor, priceColor._notBuyColor);
     }
 }

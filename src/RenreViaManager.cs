@@ -51,14 +51,15 @@ public class RenreViaManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads the server's game info (ObraNix) once the scene starts; a Play scene started
-    /// without the title has no UUID or nickname yet.
+    /// Reads the server's game info (ObraNix) once the scene starts; a save without a UUID (a Play
+    /// scene started without the title, or a save restored from the backup) gets a new one.
     /// </summary>
     private void Start()
     {
         ES2Data save = ES2.LoadAll("Save.txt");
-        if (save.TagExists("UUID"))
-            _obraNix.GameUUID = save.Load<string>("UUID");
+        if (!save.TagExists("UUID"))
+            ES2.Save(Guid.NewGuid().ToString(), _saveFileName + "UUID");
+        _obraNix.GameUUID = ES2.Load<string>(_saveFileName + "UUID");
         if (save.TagExists("NickName"))
             _obraNix.GameNickname = save.Load<string>("NickName");
         _obraNix.VersionCode = _versionCode;
@@ -124,7 +125,12 @@ public class RenreViaManager : MonoBehaviour
     public void StorageLoad()
     {
         _playNANOOHandler.OnStorageDelegate = OnStorageLoad;
-        _playNANOO.StorageLoad(Social.localUser.authenticated ? Social.localUser.id : ES2.Load<string>(_saveFileName + "UUID"));
+        Social.localUser.Authenticate((bool success) =>
+        {
+            if (success) _playNANOO.StorageLoad(Social.localUser.id);
+            else if (_test) _playNANOO.StorageLoad(ES2.Load<string>(_saveFileName + "UUID"));
+            else _popUpManager.FailPopUp(5);
+        });
     }
 
     /// <summary>
@@ -174,7 +180,6 @@ public class RenreViaManager : MonoBehaviour
         {
             stage += _generator._chapterMaxStage[i];
         }
-        _playNANOO.SetInfo(ES2.Load<string>(_saveFileName + "UUID"), ES2.Load<string>(_saveFileName + "NickName"), 0);
         _playNANOOHandler.OnRankingDelegate = OnRanking;
         _playNANOO.RankingRecord(stage);
         _playNANOO.Ranking();

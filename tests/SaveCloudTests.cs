@@ -71,12 +71,15 @@ public class SaveCloudTests
     {
         Fresh.Start("Play");
         Fresh.Run(Make, "wait 1", Make, "wait 1", "send GameManager AutoCombineButton 0", "wait 1");
+        P()._generator._chapterMaxStage[0] = 5;
         string played = State();
         Fresh.Run("quit");
         ES2.Delete("Save.txt");
         PlayerPrefs.SetInt("Save", 1);
         Fresh.Run("load Play", "wait 0.05");
         Assert.Equal(played, State());
+        Fresh.Run("send Btn57 AniEndEvent", "wait 0.1");
+        Assert.Equal("1.  5", Get<Text>("Ranking0").text);
         Fresh.Run("quit", "load Play", "wait 0.05");
         Assert.Equal(played, State());
     }
@@ -111,6 +114,12 @@ public class SaveCloudTests
         Fresh.Run(Make, "wait 1", "send Btn48 AniEndEvent", "wait 0.1");
         Assert.True(Shown("LoadText2"));
         Fresh.Run("wait 2");
+        Assert.Equal(uploaded, State());
+        // A new run in the same folder starts signed out.
+        Fresh.Run(Make, "wait 1", "quit");
+        PlayerLoop.Reset();
+        Scenes.Register();
+        Fresh.Run("load Play", "wait 0.05", "send Btn48 AniEndEvent", "wait 2.2");
         Assert.Equal(uploaded, State());
     }
 

@@ -21,6 +21,7 @@ public class ShopTests
         GameManager gm = p._gameManager;
         Fresh.Run("send GameManager ClickMainBtn 4");
         Assert.Equal("2.90A", GameObject.Find("CoinBoxCoin").GetComponent<Text>().text);
+        Assert.Equal(p.GetComponent<CheckPriceColor>()._notBuyColor, GameObject.Find("ShopBuffBtnImage").GetComponent<Image>().color);
         p._generator._chapterMaxStage[0] = 10;
         Fresh.Run("send GameManager ClickMainBtn 0", "send GameManager ClickMainBtn 4");
         Assert.Equal("4.60A", GameObject.Find("CoinBoxCoin").GetComponent<Text>().text);
