@@ -78,7 +78,7 @@ public class SaveCloudTests
         PlayerPrefs.SetInt("Save", 1);
         Fresh.Run("load Play", "wait 0.05");
         Assert.Equal(played, State());
-        Fresh.Run("send Btn57 AniEndEvent", "wait 0.1");
+        Fresh.Run("tap Btn57", "wait 0.1");
         Assert.Equal("1.  5", Get<Text>("Ranking0").text);
         Fresh.Run("quit", "load Play", "wait 0.05");
         Assert.Equal(played, State());
@@ -119,7 +119,7 @@ public class SaveCloudTests
         Fresh.Run(Make, "wait 1", "quit");
         PlayerLoop.Reset();
         Scenes.Register();
-        Fresh.Run("load Play", "wait 0.05", "send Btn48 AniEndEvent", "wait 2.2");
+        Fresh.Run("load Play", "wait 0.05", "tap Btn48", "wait 2.2");
         Assert.Equal(uploaded, State());
     }
 
