@@ -9,6 +9,8 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
+    private static bool _paused;
+
     /// <summary>
     /// Runs one command line; false once the game quits.
     /// </summary>
@@ -21,7 +23,10 @@ public static class Host
         switch (words[0])
         {
             case "wait":
-                PlayerLoop.Run(ParseFloat(words[1]));
+                if (_paused)
+                    UnbiasedTime.paused += TimeSpan.FromSeconds(ParseFloat(words[1]));
+                else
+                    PlayerLoop.Run(ParseFloat(words[1]));
                 break;
             case "send":
                 Find(words[1]).SendMessage(words[2], words.Length > 3 ? ParseArg(words[3]) : null);
@@ -31,11 +36,13 @@ public static class Host
                 Drag(Find(words[1]), new Vector3(ParseFloat(words[2]), ParseFloat(words[3]), 0f));
                 break;
             case "load":
+                _paused = false;
                 SceneManager.LoadScene(words[1]);
                 break;
             case "pause":
             case "resume":
-                Broadcast("OnApplicationPause", words[0] == "pause");
+                _paused = words[0] == "pause";
+                Broadcast("OnApplicationPause", _paused);
                 break;
             case "show":
                 Show();

@@ -335,7 +335,7 @@ public static partial class Scenes
         disCount._disCountBtn = buff._disCountBtn;
         buff.gameObject.SetActive(true);
         nanoo._shopBuff = buff;
-        nanoo._goblineShop = _popUpManager._goblineShop[0];
+        nanoo._goblineShop = Add<GoblineShop>("SpecialBoxShop", _root);
 
         GameObject ads = Make("AdManager", _root, false);
         AdManager ad = _adManager = ads.AddComponent<AdManager>();

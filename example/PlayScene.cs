@@ -305,7 +305,6 @@ public static partial class Scenes
             Pet body = petPrefab.AddComponent<Pet>();
             body._tearLevel = i + 1;
             petPrefab.AddComponent<Animator>().AddEvent("Attack", 0.2f, "PetAttack");
-            petPrefab.AddComponent<AniEvent>()._pet = body;
             pet._pets[i] = petPrefab;
         }
 
@@ -344,6 +343,7 @@ public static partial class Scenes
         MouseEventEquip mouse = tier == 0 ? piece.AddComponent<MouseEventStar>() : piece.AddComponent<MouseEventEquip>();
         mouse._typeNum = type;
         mouse._tearLevel = tier;
+        mouse._power = Math.Pow(2, tier - 1);
         mouse._equip = equip;
         mouse._gameManager = _gameManager;
         mouse._popUpManager = _popUpManager;

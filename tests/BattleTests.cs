@@ -54,8 +54,11 @@ public class BattleTests
         Assert.True(background._moveSpeed > 0);
         Fresh.Run("wait 2");
         Assert.Equal(0f, background._moveSpeed);
-        // No tier-2 piece yet: only the tier-1 pet hits, 1 a blow.
+        // No tier-2 piece yet: only the tier-1 pet hits, 1 a blow, a blow each 0.2 s.
         Assert.InRange(Monster()._curHp, 280, 299);
+        double hp = Monster()._curHp;
+        Fresh.Run("wait 1");
+        Assert.Equal(hp - 5, Monster()._curHp);
 
         Sword(10000);
         Assert.Equal(202, _gen._playerWpState[0]._totalValue);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -113,8 +114,12 @@ public class GoblinPetTests
     [Fact]
     public void SpecialItemBagsGiveTopTierPieces()
     {
-        OpenShop();
-        Fresh.Run("send GoblineShop0 GetShopSpecialItem", "drag GoblineBag 0 0", "wait 2");
+        Fresh.Start("Play");
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayNANOO.json"), "{\"postbox\":[{\"uid\":\"1\",\"item_code\":\"specialBox\",\"item_count\":1,\"expire_sec\":3600}]}");
+        Fresh.Run("wait 1", "send Btn4 AniEndEvent", "wait 0.1", "send Mail4(Clone) ClickGetBtn", "wait 0.1");
+        for (int t = 0; t < 3; t++)
+            Assert.Equal(40, Children<MouseEventGobline>(Root._gameManager._tapForder[t].transform)[0]._tearLevel);
+        Fresh.Run("drag GoblineBag 0 0", "wait 2");
         Assert.NotNull(GameObject.Find("Sword40"));
     }
 

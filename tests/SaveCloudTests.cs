@@ -18,7 +18,7 @@ public class SaveCloudTests
     }
 
     /// <summary>
-    /// Per tab the field's tiers, best tier and waiting book rewards; stage, coins, diamonds, levels.
+    /// Per tab the field's tiers, best tier, total and waiting book rewards; stage, coins, diamonds, levels.
     /// </summary>
     private static string State()
     {
@@ -32,7 +32,7 @@ public class SaveCloudTests
                 if (piece.GetComponent<MouseEventEquip>() != null)
                     tiers.Add(piece.GetComponent<MouseEventEquip>()._tearLevel);
             tiers.Sort();
-            s += "\n" + string.Join(",", tiers) + " best " + p._equips[t]._maxMakeTearLevel + " ";
+            s += "\n" + string.Join(",", tiers) + " best " + p._equips[t]._maxMakeTearLevel + " total " + p._equips[t].GetComponent<PlayerWpState>()._totalValue + " ";
             foreach (GameObject reward in p._weaponBook[t]._reward)
                 s += reward.activeSelf ? 1 : 0;
         }
@@ -58,7 +58,9 @@ public class SaveCloudTests
     {
         Fresh.Start("Play");
         Fresh.Run(Make, "wait 1", Make, "wait 1", Make, "wait 400", "send Book0 ClickRewardBtn 2", "send WarriorLevel ClickUpgrade", "send ArtifactManager CheckPrice");
+        Fresh.Run("send GameManager ClickMainBtn 1", Make, "wait 1", Make, "wait 1", "send GameManager AutoCombineButton 1", "wait 1");
         string played = State();
+        Assert.Equal(2, P()._equips[1].GetComponent<PlayerWpState>()._totalValue);
         Assert.Equal(1, Get<WarriorUpgrade_Level>("WarriorLevel")._curLevel);
         Fresh.Run("quit", "load Play", "wait 0.05");
         Assert.Equal(played, State());

@@ -120,14 +120,12 @@ public class ShopTests
         ParentComponent p = Play(0);
         GameManager gm = p._gameManager;
         Fresh.Run("wait 1");
-        ES2.Save(DateTime.Now.AddSeconds(-100).ToString(), "Save.txt?tag=ET");
         double perSecond = gm._totalCoin / p._generator._regenDelayTime;
         double coin = gm._coin;
-        Fresh.Run("resume", "send Btn27 AniEndEvent", "send Btn27 AniEndEvent");
+        Fresh.Run("pause", "wait 100", "resume", "send Btn27 AniEndEvent", "send Btn27 AniEndEvent");
         Assert.InRange(gm._coin - coin, 100 * perSecond, 102 * perSecond);
 
-        ES2.Save(DateTime.Now.AddSeconds(-100).ToString(), "Save.txt?tag=ET");
-        Fresh.Run("load Play", "wait 1");
+        Fresh.Run("pause", "wait 100", "load Play", "wait 1");
         gm = GameObject.Find("Play").GetComponent<ParentComponent>()._gameManager;
         Assert.True(GameObject.Find("OffLinePopUp").activeSelf);
         coin = gm._coin;

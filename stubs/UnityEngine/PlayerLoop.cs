@@ -69,6 +69,7 @@ namespace UnityEngine
             _inFrame = false;
             Time._time = 0;
             Time.deltaTime = 0f;
+            UnbiasedTime.paused = TimeSpan.Zero;
             SceneManager.Clear();
             PlayerPrefs._values = null;
             Social.localUser = new LocalUser();
