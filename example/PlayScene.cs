@@ -63,6 +63,8 @@ public static partial class Scenes
         BuildBattle(parent);
         BuildPanels(parent);
         BuildButtons(parent);
+        if (tutorial)
+            parent._weaponBook[0]._playFirst._saveLoadData = parent._equipStar._saveLoadData;
 
         EquipObjectPool pool = Add<EquipObjectPool>("EquipObjectPool", _root);
         pool.prefabs = _prefabs.ToArray();

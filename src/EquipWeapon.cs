@@ -164,6 +164,8 @@ public class EquipWeapon : MonoBehaviour
     }
     public virtual void CreateDefultEquip(int _type, Vector2 tr, bool auto)
     {
+        _gameManager._curPutNum[_type]++;
+        _gameManager.PutNumCalcul(_type);
         _gameManager.StartObjPool(_gameManager._boomPrefab, tr, _gameManager._tapForder[_type].transform, null);
 
         StartCoroutine(WaitCoroutine(_type, tr, auto));

@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
 
     void Hammer(int tap, string trigger)
     {
-        if (CountPiece(tap))
+        if (HasRoom(tap))
         {
             _hammer[tap].transform.position = RandomPos();
             _hammer[tap].SetTrigger(trigger);
@@ -112,21 +112,20 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void GetItem(int hammerType)
     {
-        if (CountPiece(hammerType))
+        if (HasRoom(hammerType))
         {
             _equips[hammerType].CreateDefultEquip(hammerType, RandomPos(), false);
         }
     }
 
     /// <summary>
-    /// Counts one more piece on the field of type, or shows caution 2 when the field is full.
+    /// Whether the field of type has room for one more piece (EquipWeapon.CreateDefultEquip counts
+    /// it when it is made), or shows caution 2 when the field is full.
     /// </summary>
-    bool CountPiece(int type)
+    bool HasRoom(int type)
     {
         if (_curPutNum[type] < _maxPutNum)
         {
-            _curPutNum[type]++;
-            PutNumCalcul(type);
             return true;
         }
         _popUpManager.CautionPopUp(2);
@@ -172,7 +171,7 @@ public class GameManager : MonoBehaviour
             for (int j = i + 1; j < pieces.Count && !a._autoMoving; j++)
             {
                 MouseEventEquip b = pieces[j];
-                if (!b._autoMoving && a._tearLevel == b._tearLevel)
+                if (!b._autoMoving && a._tearLevel == b._tearLevel && a.gameObject.activeSelf && b.gameObject.activeSelf)
                 {
                     a._autoMoving = b._autoMoving = true;
                     if (a._pocketNum == b._pocketNum)

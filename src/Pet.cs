@@ -19,6 +19,9 @@ public class Pet : MonoBehaviour
     private void OnEnable()
     {
         PlayerState.AttackEvent += AttackEvent;
+        // Joins a fight already on; the animator is enabled after this behaviour, so a frame later.
+        if (_playerState._attack)
+            Invoke("AttackEvent", 0f);
     }
 
     private void OnDisable()

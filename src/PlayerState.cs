@@ -18,7 +18,7 @@ public class PlayerState : MonoBehaviour
     private StageManager _stageManager;
     private BigNumber _bigNumber;
     private EquipWeapon[] _equips;
-    private bool _attack;
+    public bool _attack;
     private bool _lightning;
     private float _crazyRemainTime;
 

@@ -70,7 +70,7 @@ public class StageManager : MonoBehaviour
         if (chapter <= _chapNum)
         {
             _generator._curChapter = chapter;
-            _generator._curStage = _generator._chapterMaxStage[chapter - 1];
+            _generator._curStage = System.Math.Max(1, _generator._chapterMaxStage[chapter - 1]);
         }
         else
             _popUpManager.CautionPopUp(0);

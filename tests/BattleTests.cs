@@ -102,6 +102,9 @@ public class BattleTests
         Fresh.Run("wait 2", "send Btn12 AniEndEvent");
         Assert.True(Caution(0));
         Assert.Equal(1, _gen._curChapter);
+        // A chapter not yet cleared starts at its stage 1.
+        Fresh.Run("send Btn11 AniEndEvent", "send Btn9 AniEndEvent", "wait 2");
+        Assert.Equal(300, Monster()._maxHp);
 
         for (int i = 0; i < 5; i++)
             _p._stageManager.CheckMapLevel();
@@ -140,7 +143,7 @@ public class BattleTests
         Fresh.Run("wait 16");
         Monster()._curHp = 1e9;
         player.Attack();
-        Assert.Equal(1e9 - 2, Monster()._curHp);
+        Assert.Equal(1e9 - _gen._playerWpState[0]._totalValue, Monster()._curHp);
 
         EquipWeapon sword = _p._equips[0];
         sword._combineStarRate = 1000;

@@ -41,13 +41,14 @@ public class ForgeTests
         StartWithTwo();
         Assert.Equal(2, Pieces().Count);
         Assert.Equal("1", Gm._curPutNumText[0].text);
-        Fresh.Run("wait 9");
-        Assert.Equal(3, Pieces().Count);
-        Assert.Equal(2, Gm._curPutNum[0]);
+        // Two quick taps make one piece and count one.
+        Fresh.Run("send GameManager ClickMakeBtn", "send GameManager ClickMakeBtn", "wait 9");
+        Assert.Equal(4, Pieces().Count);
+        Assert.Equal(3, Gm._curPutNum[0]);
         Assert.True(Gm._autoMakeOnOff._remainTime > 5);
         Gm._curPutNum[0] = Gm._maxPutNum;
         Fresh.Run("send GameManager ClickMakeBtn", "wait 1");
-        Assert.Equal(3, Pieces().Count);
+        Assert.Equal(4, Pieces().Count);
         Assert.True(GameObject.Find("CautionText2") != null);
     }
 
@@ -111,6 +112,14 @@ public class ForgeTests
         MouseEventEquip merged = Piece("Sword2");
         Assert.Equal(0, merged._pocketNum);
         Assert.Equal(merged._oriPos, (Vector2)merged.transform.position);
+        // Pieces already together merge at once; the pass still merges every pair once.
+        for (int i = 0; i < 3; i++)
+            Gm.GetItem(0);
+        Fresh.Run("wait 1");
+        foreach (MouseEventEquip s in Pieces().FindAll(s => s.name == "Sword1"))
+            s.transform.position = merged.transform.position;
+        Fresh.Run("send GameManager AutoCombineButton 0", "wait 1");
+        Assert.Null(Piece("Sword1"));
     }
 
     [Fact]
@@ -163,5 +172,6 @@ public class ForgeTests
         Fresh.Run("wait 5");
         Assert.Equal("Play", SceneManager.GetActiveScene().name);
         Assert.Equal(3, ES2.Load<int>("Save.txt?tag=ScPro"));
+        Assert.Equal(new[] { "Sword2" }, Pieces().ConvertAll(p => p.name));
     }
 }

@@ -134,6 +134,11 @@ public class GoblinPetTests
         Fresh.Run("wait 2");
         Assert.True(pet.gameObject.activeSelf);
         Assert.Equal(GameObject.Find("PetSky0").transform.position, pet.transform.position);
+        // Shown during the fight, the pet joins it.
+        MonsterDamage monster = Root._generator._genPoint.GetChild(0).GetComponent<MonsterDamage>();
+        double hp = monster._curHp;
+        Fresh.Run("wait 1");
+        Assert.True(monster._curHp < hp);
     }
 
     [Fact]
