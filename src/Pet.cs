@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// A pet beside the warrior, as strong as the type-3 piece it mirrors. It attacks with the warrior:
-/// its "Attack" clip calls PetAttack through AniEvent and starts again while the monster lives.
+/// its "Attack" clip calls PetAttack and starts again while the monster lives.
 /// </summary>
 public class Pet : MonoBehaviour
 {

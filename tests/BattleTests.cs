@@ -106,7 +106,7 @@ public class BattleTests
         Assert.True(Caution(0));
         Assert.Equal(1, _gen._curChapter);
         // A chapter not yet cleared starts at its stage 1.
-        Fresh.Run("send Btn11 AniEndEvent", "send Btn9 AniEndEvent", "wait 2");
+        Fresh.Run("tap Btn11", "tap Btn9", "wait 2");
         Assert.Equal(300, Monster()._maxHp);
 
         for (int i = 0; i < 5; i++)
