@@ -397,7 +397,8 @@ public static partial class Scenes
         {
             book._image[i] = Add<Image>("BookSlot" + equip._type + "_" + (i + 1), book.gameObject);
             book._image[i].sprite = sprites[i];
-            // A tier's button is enabled once the tier is reached; its reward button shows while the reward waits.
+            // A tier's button is enabled once the tier is reached; its reward button shows while the
+            // reward waits.
             int tier = i + 1;
             Button slot = book._image[i].gameObject.AddComponent<Button>();
             slot.enabled = false;
