@@ -380,6 +380,7 @@ public static partial class Scenes
         GameObject artifacts = Make("ArtifactManager", _root, false);
         ArtifactManager manager = artifacts.AddComponent<ArtifactManager>();
         manager._warriorUpgrade_Level = level;
+        level._artifactManager = manager;
         nanoo._artifactManager = manager;
         manager._buyBtnImage = Add<Image>("ArtifactBuyBtn", artifacts);
         manager._priceText = MakeText("ArtifactPrice", artifacts);

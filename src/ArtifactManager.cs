@@ -76,8 +76,8 @@ public class ArtifactManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Rerolls when the picked artifact is maxed. If every artifact in the allowed range is maxed
-    /// this recursion never ends.
+    /// Rerolls when the picked artifact is maxed; MaxLevelCheck shuts the button once every
+    /// artifact in the allowed range is maxed.
     /// </summary>
     private void Upgrade(int num)
     {
@@ -102,20 +102,27 @@ public class ArtifactManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts maxed artifacts across the whole array; only when all are maxed is the buy button
-    /// shown as Max and disabled. The es2data argument is unused.
+    /// Counts maxed artifacts in the range Check rolls at the warrior's level; when all are maxed
+    /// the buy button is shown as Max and disabled, else it shows the price. The es2data argument
+    /// is unused.
     /// </summary>
-    private void MaxLevelCheck(ES2Data es2data)
+    public void MaxLevelCheck(ES2Data es2data)
     {
+        int first = _warriorUpgrade_Level._curLevel < 25 ? 3 : _warriorUpgrade_Level._curLevel < 75 ? 1 : 0;
         int num = 0;
-        for (int a = 0; a < _artifacts.Length; a++)
+        for (int a = first; a < _artifacts.Length; a++)
         {
             if (_artifacts[a]._curLevel >= _artifacts[a]._maxLevel) num += 1;
         }
-        if (num.Equals(_artifacts.Length))
+        if (num.Equals(_artifacts.Length - first))
         {
             _priceText.text = "Max";
             _priceBtn.enabled = false;
+        }
+        else
+        {
+            _priceText.text = _bigNumber.ChangeBigNumber(_initPrice);
+            _priceBtn.enabled = true;
         }
     }
 }

@@ -16,6 +16,7 @@ public class WarriorUpgrade_Level : MonoBehaviour
     private BigNumber _bigNumber;
     public Text _levelText;
     public Text _priceText;
+    public ArtifactManager _artifactManager;
     public double _initPrice;
     public double _priceRate;
     public double _hpUp;
@@ -58,6 +59,7 @@ public class WarriorUpgrade_Level : MonoBehaviour
             _playerState._hp += _hpUp;
             ES2.Save(_curLevel, _saveFileName + "WLv");
             ShowLevel();
+            _artifactManager.MaxLevelCheck(null);
         }
         else
             _popUpManager.GoblineCautionPopUp(0);

@@ -38,15 +38,36 @@ public class ArtifactTests
         Assert.NotNull(GameObject.Find("CautionText1"));
     }
 
-    [Fact]
-    public void BelowLevel25TheFirstThreeAreNeverRolled()
+    private static string Price()
     {
-        Play(900, 0);
-        for (int i = 0; i < 60; i++)
+        return GameObject.Find("ArtifactPrice").GetComponent<Text>().text;
+    }
+
+    [Fact]
+    public void BelowLevel25TheFirstThreeAreNeverRolledAndTheirRangeMaxedShowsMaxUntilLevel25()
+    {
+        Play(2600, 0);
+        Assert.Equal("15", Price());
+        for (int i = 0; i < 170; i++)
             Fresh.Run("tap ArtifactBuyBtn");
 
         Artifact_03[] artifacts = Artifacts();
         Assert.Equal(0, artifacts[0]._curLevel + artifacts[1]._curLevel + artifacts[2]._curLevel);
+        Assert.Equal("Max", Price());
+        Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap ArtifactBuyBtn"));
+
+        Fresh.Run("load Play", "wait 1");
+        Assert.Equal("Max", Price());
+        ParentComponent parent = GameObject.Find("Play").GetComponent<ParentComponent>();
+        Assert.Equal(50, parent._gameManager._diamond);
+        parent._gameManager._coin = 10000;
+        for (int i = 0; i < 25; i++)
+            Fresh.Run("send WarriorLevel ClickUpgrade");
+        Assert.Equal("15", Price());
+        Fresh.Run("tap ArtifactBuyBtn");
+        artifacts = Artifacts();
+        Assert.Equal(35, parent._gameManager._diamond);
+        Assert.Equal(1, artifacts[1]._curLevel + artifacts[2]._curLevel);
     }
 
     [Fact]
@@ -63,7 +84,7 @@ public class ArtifactTests
         PlayerWpState[] wp = new PlayerWpState[4];
         for (int t = 0; t < 4; t++)
             wp[t] = parent._equips[t].GetComponent<PlayerWpState>();
-        Assert.Equal("Max", GameObject.Find("ArtifactPrice").GetComponent<Text>().text);
+        Assert.Equal("Max", Price());
         Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap ArtifactBuyBtn"));
         Assert.Equal(0, gm._diamond);
         Assert.Equal(10, parent._generator._crazyModeRate);
