@@ -27,18 +27,20 @@ public class ArtifactManager : MonoBehaviour
         _popUpManager = transform.parent.GetComponent<ParentComponent>()._popUpManager;
     }
 
-    /// <summary>
-    /// Subscribed on every enable with no matching unsubscribe shown, so each re-enable adds
-    /// another handler.
-    /// </summary>
     protected virtual void OnEnable()
     {
         CheckPriceColor.CheckPriceColorEvent += CheckColor;
         SaveLoadData.LoadEventManager += MaxLevelCheck;
     }
 
+    protected virtual void OnDisable()
+    {
+        CheckPriceColor.CheckPriceColorEvent -= CheckColor;
+        SaveLoadData.LoadEventManager -= MaxLevelCheck;
+    }
+
     /// <summary>
-    /// Deducts and saves diamonds before rolling, so the cost is spent even if the roll recurses.
+    /// Deducts and saves diamonds, then rolls.
     /// </summary>
     public void CheckPrice()
     {
@@ -76,13 +78,13 @@ public class ArtifactManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Rerolls when the picked artifact is maxed; MaxLevelCheck shuts the button once every
-    /// artifact in the allowed range is maxed.
+    /// Rerolls when the picked artifact is maxed, while the buy button is enabled: MaxLevelCheck
+    /// shuts it once every artifact in the allowed range is maxed, and then nothing is rolled.
     /// </summary>
     private void Upgrade(int num)
     {
         if (_artifacts[num]._curLevel < _artifacts[num]._maxLevel) ArtifactActive(num);
-        else Check();
+        else if (_priceBtn.enabled) Check();
     }
 
     private void ArtifactActive(int num)

@@ -40,6 +40,13 @@ public class Artifact_03 : MonoBehaviour
         NaNooManager.NanooLoadEvent += RenreviaLoad;
     }
 
+    protected virtual void OnDisable()
+    {
+        SaveLoadData.LoadEventArtifact -= LoadArtifact;
+        NaNooManager.NanooSaveEvent -= RenreviaSave;
+        NaNooManager.NanooLoadEvent -= RenreviaLoad;
+    }
+
     protected virtual void CheckMaxLevel()
     {
         if (_curLevel < _maxLevel)

@@ -18,9 +18,11 @@ public sealed class ES2_RawTexture2D : ES2Type
         // number of fields written below.
         writer.writer.Write((byte)6);		// Always start with identifier byte!
 
-        // Raw data only matches a texture of the same size and format; width, height and format
-        // are not stored.
+        // Raw data only matches a texture of the same size and format, so width and height go
+        // first; the format is not stored.
         byte[] bytes = texture.GetRawTextureData();
+        writer.writer.Write(texture.width);
+        writer.writer.Write(texture.height);
         writer.writer.Write(bytes.Length);
         writer.writer.Write(bytes);
 
@@ -33,8 +35,7 @@ public sealed class ES2_RawTexture2D : ES2Type
 
     public override object Read(ES2Reader reader)
     {
-        // Starts at 0x0; LoadRawTextureData must fit this size and format, so load through the
-        // overload taking an existing texture of the right size.
+        // Starts at 0x0; Read sizes it to the saved width and height before loading the raw data.
         Texture2D mat = new Texture2D(0, 0); // Finally return this new created object with the properties that were saved above
         Read(reader, mat);
         return mat;
@@ -52,8 +53,9 @@ public sealed class ES2_RawTexture2D : ES2Type
             switch (i)
             {
                 case 0:     // Depending on what order you saved your variables in order of importance - load the variables first
-                    // Length prefix, then that many bytes; Apply uploads them so the texture can
-                    // be drawn.
+                    // Width and height, a length prefix, then that many bytes; Apply uploads them
+                    // so the texture can be drawn.
+                    texture.Reinitialize(reader.reader.ReadInt32(), reader.reader.ReadInt32());
                     texture.LoadRawTextureData(reader.reader.ReadBytes(reader.reader.ReadInt32()));
                     texture.Apply();
                     break;

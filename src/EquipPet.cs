@@ -80,9 +80,9 @@ public class EquipPet : EquipWeapon
             }
             i++;
         }
-        // Nothing changes if every shown slot already has the right pet; otherwise all pets are
-        // pooled and respawned.
-        if (num2 == num)
+        // Nothing changes if every shown slot already has the right pet and no pet is left over;
+        // otherwise all pets are pooled and respawned.
+        if (num2 == num && list.Count == num)
         {
             return;
         }

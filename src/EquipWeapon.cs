@@ -511,9 +511,8 @@ public class EquipWeapon : MonoBehaviour
             dic.Add("CurPN" + _type, es2data.Load<int>("CurPN" + _type).ToString());
         }
 
-        // Loaded without a TagExists check, so a save with no LC entry for this type is not
-        // guarded here.
-        int lc = es2data.Load<int>("LC" + _type);
+        // A save with no LC entry for this type (e.g. after DeleteAll) holds no field items.
+        int lc = es2data.TagExists("LC" + _type) ? es2data.Load<int>("LC" + _type) : 0;
         
         for (int i = 0; i < lc; i++)
         {

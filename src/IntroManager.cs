@@ -124,7 +124,8 @@ public class IntroManager : MonoBehaviour
 
     public void LoadStart()
     {
-        // A stored consent flag skips the popup. ClickAgreeOKBtn writes it and re-enters here.
+        // A stored consent flag skips the popup. ClickAgreeOKBtn writes it once the player agreed
+        // and re-enters here.
         if (ES2.Exists(_saveFileName + "GDRP"))
         {
             _caution.SetActive(false);
@@ -164,6 +165,8 @@ public class IntroManager : MonoBehaviour
 
     public void ClickAgreeOKBtn()
     {
+        if (!_gDRPOk)
+            return;
         ES2.Save(true, _saveFileName + "GDRP");
         _gDRPPopUp.gameObject.SetActive(false);
 

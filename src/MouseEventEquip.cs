@@ -215,6 +215,7 @@ public class MouseEventEquip : MonoBehaviour
 				}
 				_popUpManager.CautionPopUp(5);
 				base.transform.position = _oriPos;
+				return;
 			}
 			else
 			{
@@ -278,6 +279,7 @@ public class MouseEventEquip : MonoBehaviour
 				yield break;
 			}
 			yield return null;
+			delObjMouseDown = delObj != null && delObj.GetComponent<MouseEventEquip>()._mouseButtonDown;
 		}
 		if (base.gameObject != null)
 		{
@@ -304,6 +306,7 @@ public class MouseEventEquip : MonoBehaviour
 				yield break;
 			}
 			yield return null;
+			delObjMouseDown = delObj != null && delObj.GetComponent<MouseEventEquip>()._mouseButtonDown;
 		}
 		if (base.gameObject != null)
 		{

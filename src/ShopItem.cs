@@ -35,6 +35,12 @@ public class ShopItem : MonoBehaviour
         OnEnableCoin.CheckCoinEvent += CheckCoin;
     }
 
+    protected virtual void OnDisable()
+    {
+        CheckPriceColor.CheckPriceColorEvent -= CheckColor;
+        OnEnableCoin.CheckCoinEvent -= CheckCoin;
+    }
+
     /// <summary>
     /// Reward scales with the total stages cleared. Earlier chapters add 100 stages per chapter
     /// number (1+2+...), and the current chapter adds chapterNum times its max stage.

@@ -189,7 +189,8 @@ public class WeaponBook : MonoBehaviour
         {
             dic.Add(_countSaveName, es2data.Load<int>(_countSaveName).ToString());
         }
-        for (int i = 0; i < es2data.Load<int>(_countSaveName); i++)
+        int count = es2data.TagExists(_countSaveName) ? es2data.Load<int>(_countSaveName) : 0;
+        for (int i = 0; i < count; i++)
         {
             if (es2data.TagExists(_saveName + i))
             {

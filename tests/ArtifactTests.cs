@@ -55,6 +55,10 @@ public class ArtifactTests
         Assert.Equal(0, artifacts[0]._curLevel + artifacts[1]._curLevel + artifacts[2]._curLevel);
         Assert.Equal("Max", Price());
         Assert.Throws<System.ArgumentException>(() => Fresh.Run("tap ArtifactBuyBtn"));
+        // A free roll by mail rolls nothing once the range is maxed.
+        File.WriteAllText(Application.persistentDataPath + "/PlayNANOO.json", "{\"postbox\":[{\"uid\":\"a\",\"item_code\":\"artifactTry\",\"item_count\":1,\"expire_sec\":60}]}");
+        Fresh.Run("tap Btn4", "wait 0.1", "send Mail3(Clone) ClickGetBtn", "wait 0.1");
+        Assert.Null(GameObject.Find("Mail3(Clone)"));
 
         Fresh.Run("load Play", "wait 1");
         Assert.Equal("Max", Price());
@@ -114,6 +118,10 @@ public class ArtifactTests
         Play(45, 0);
         Fresh.Run("tap ArtifactBuyBtn", "tap ArtifactBuyBtn", "tap ArtifactBuyBtn");
         int[] levels = System.Array.ConvertAll(Artifacts(), a => a._curLevel);
+        // The panel hidden and shown again adds no second handler.
+        GameObject panel = GameObject.Find("ArtifactManager");
+        panel.SetActive(false);
+        panel.SetActive(true);
         Fresh.Run("send RenreViaManager StorageSave", "wait 1");
         string json = JsonNode.Parse(File.ReadAllText(Application.persistentDataPath + "/PlayNANOO.json"))["storage"][Social.localUser.id].GetValue<string>();
 

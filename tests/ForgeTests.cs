@@ -98,7 +98,10 @@ public class ForgeTests
         Fresh.Run("wait 1");
         foreach (MouseEventEquip p in Pieces().GetRange(1, 32))
             p._pocketNum = 1;
+        // An equal piece at the drop spot does not merge with the piece sent back.
+        Pieces()[1].transform.position = new Vector3(-0.8f, -6f, 0f);
         Fresh.Run("drag Sword1 -0.8 -7.5");
+        Assert.Equal(33, Pieces().Count);
         Assert.Equal(0, Pieces()[0]._pocketNum);
         Assert.Equal(Pieces()[0]._oriPos, (Vector2)Pieces()[0].transform.position);
         Assert.True(GameObject.Find("CautionText5") != null);
@@ -120,6 +123,15 @@ public class ForgeTests
             s.transform.position = merged.transform.position;
         Fresh.Run("send GameManager AutoCombineButton 0", "wait 1");
         Assert.Null(Piece("Sword1"));
+    }
+
+    [Fact]
+    public void GrabbingThePartnerStopsTheAutoCombine()
+    {
+        Fresh.Start("Play");
+        Fresh.Run("wait 1", "send GameManager ClickPocketBtn 1", "send GameManager ClickMakeBtn", "wait 1", "send GameManager ClickPocketBtn 0", "wait 1");
+        Fresh.Run("send GameManager AutoCombineButton 0", "drag Sword1 1.5 -4", "wait 2");
+        Assert.Equal(2, Pieces().FindAll(p => p.name == "Sword1").Count);
     }
 
     [Fact]

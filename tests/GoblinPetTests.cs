@@ -167,4 +167,15 @@ public class GoblinPetTests
             Assert.Equal(GameObject.Find(spots[i]).transform.position, pets[i].transform.position);
         }
     }
+
+    [Fact]
+    public void APieceMadeDuringAMergeLeavesNoSparePet()
+    {
+        Fresh.Start("Play");
+        Fresh.Run("wait 1", "send GameManager ClickMainBtn 3", "send GameManager ClickMakeBtn", "wait 1");
+        Vector3 to = Children<MouseEventEquip>(GameObject.Find("Tap3").transform)[1].transform.position;
+        Fresh.Run("send GameManager ClickMakeBtn", "wait 0.3", string.Format(CultureInfo.InvariantCulture, "drag Pet1 {0} {1}", to.x, to.y), "wait 0.05");
+        Assert.Single(Children<MouseEventEquip>(GameObject.Find("Tap3").transform));
+        Assert.Single(Children<Pet>(GameObject.Find("PetFolder").transform));
+    }
 }

@@ -102,7 +102,9 @@ public class SaveCloudTests
         double coin = Math.Round(86400 / p._generator._regenDelayTime * p._gameManager._totalCoin);
         Assert.Equal(p.GetComponent<BigNumber>().ChangeBigNumber(coin), Get<Text>("OffCoinText").text);
 
-        Fresh.Run("send SaveLoadData DeleteAll", "quit");
+        Fresh.Run("send SaveLoadData DeleteAll", "tap Btn47", "wait 0.1");
+        Assert.True(Shown("LoadText1"));
+        Fresh.Run("quit");
         Assert.False(ES2.Exists("Save.txt") || ES2.Exists("ExtraSave01.txt"));
     }
 

@@ -18,6 +18,8 @@ public class SaveTypeTests
         Texture2D loaded = ES2.Load<Texture2D>("Art.txt?tag=Icon");
 
         Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, loaded.GetRawTextureData());
+        Assert.Equal(2, loaded.width);
+        Assert.Equal(1, loaded.height);
         Assert.Equal(FilterMode.Point, loaded.filterMode);
         Assert.Equal(4, loaded.anisoLevel);
         Assert.Equal(TextureWrapMode.Clamp, loaded.wrapMode);

@@ -19,6 +19,9 @@ public class TitleTests
         Assert.Equal("Player", ES2.Load<string>("Save.txt?tag=NickName"));
         Assert.Equal("local-user", ES2.Load<string>("Save.txt?tag=StID"));
         Assert.NotNull(GameObject.Find("ConsentPopUp"));
+        Fresh.Run("send IntroManager ClickAgreeOKBtn");
+        Assert.False(ES2.Exists("Save.txt?tag=GDRP"));
+        Assert.NotNull(GameObject.Find("ConsentPopUp"));
 
         Fresh.Run("send IntroManager ClickAgreeBtn");
         Assert.NotNull(GameObject.Find("AgreeMark0"));

@@ -59,9 +59,17 @@ namespace UnityEngine
             _data = new byte[width * height * 4];
         }
 
-        public int width { get; }
+        public int width { get; private set; }
 
-        public int height { get; }
+        public int height { get; private set; }
+
+        public bool Reinitialize(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            _data = new byte[width * height * 4];
+            return true;
+        }
 
         public void LoadRawTextureData(byte[] data)
         {
