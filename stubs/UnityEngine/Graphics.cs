@@ -54,9 +54,7 @@ namespace UnityEngine
 
         public Texture2D(int width, int height)
         {
-            this.width = width;
-            this.height = height;
-            _data = new byte[width * height * 4];
+            Reinitialize(width, height);
         }
 
         public int width { get; private set; }
