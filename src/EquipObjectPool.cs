@@ -25,14 +25,14 @@ public class EquipObjectPool : MonoBehaviour
             this.pooledObjects[i] = new List<GameObject>();
             // Prefabs without an entry in amountToBuffer get defaultBufferAmount; with 3 prefabs
             // and 2 amounts, the third gets 10.
-            int num = (i >= this.amountToBuffer.Length) ? this.defaultBufferAmount : this.amountToBuffer[i];
-            for (int j = 0; j < num; j++)
+            int amount = (i >= this.amountToBuffer.Length) ? this.defaultBufferAmount : this.amountToBuffer[i];
+            for (int j = 0; j < amount; j++)
             {
-                GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(prefab);
+                GameObject instance = UnityEngine.Object.Instantiate<GameObject>(prefab);
                 // Instance names are reset to the prefab name because every lookup here compares
                 // names.
-                gameObject.name = prefab.name;
-                this.PoolObject(gameObject);
+                instance.name = prefab.name;
+                this.PoolObject(instance);
             }
             i++;
         }
@@ -58,9 +58,9 @@ public class EquipObjectPool : MonoBehaviour
                 {
                     break;
                 }
-                GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.prefabs[i]);
-                gameObject.name = this.prefabs[i].name;
-                return gameObject;
+                GameObject instance = UnityEngine.Object.Instantiate<GameObject>(this.prefabs[i]);
+                instance.name = this.prefabs[i].name;
+                return instance;
             }
         }
         return null;
@@ -72,8 +72,7 @@ public class EquipObjectPool : MonoBehaviour
         int k = 0;
         while (k < this.prefabs.Length)
         {
-            GameObject gameObject = this.prefabs[k];
-            if (gameObject.name.Equals(obj.name))
+            if (this.prefabs[k].name.Equals(obj.name))
             {
                 obj.SetActive(false);
                 obj.transform.parent = this.containerObject.transform;

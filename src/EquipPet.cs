@@ -13,14 +13,14 @@ public class EquipPet : EquipWeapon
     {
         yield return new WaitForSeconds(0.25f);
         this._soundManager._boom.PlaySound();
-        GameObject gameObject = EquipObjectPool.current.GetObject(this._objects[this._defaultTearLevel - 1]);
-        gameObject.transform.position = tr;
-        gameObject.SetActive(true);
-        gameObject.transform.parent = this._gameManager._tapForder[type].transform;
-        MouseEventEquip component = gameObject.GetComponent<MouseEventEquip>();
-        component._pocketNum = this._gameManager._curPocket;
-        component._oriPos = tr;
-        component._movePos = new Vector2(tr.x - 15f, tr.y);
+        GameObject equipNowObj = EquipObjectPool.current.GetObject(this._objects[this._defaultTearLevel - 1]);
+        equipNowObj.transform.position = tr;
+        equipNowObj.SetActive(true);
+        equipNowObj.transform.parent = this._gameManager._tapForder[type].transform;
+        MouseEventEquip equipNowObjMouse = equipNowObj.GetComponent<MouseEventEquip>();
+        equipNowObjMouse._pocketNum = this._gameManager._curPocket;
+        equipNowObjMouse._oriPos = tr;
+        equipNowObjMouse._movePos = new Vector2(tr.x - 15f, tr.y);
         this.CheckFieldLevel(false);
         if (this._playerWpState._artifact)
         {
@@ -41,82 +41,80 @@ public class EquipPet : EquipWeapon
     /// </summary>
     public void CheckFieldLevel(bool maxTear)
     {
-        List<GameObject> list = new List<GameObject>();
-        foreach (object obj in this._petForder)
+        List<GameObject> pets = new List<GameObject>();
+        foreach (Transform pet in this._petForder)
         {
-            Transform transform = (Transform)obj;
             // Children tagged ObjPool are skipped so only live pets are compared.
-            if (!transform.CompareTag("ObjPool"))
+            if (!pet.CompareTag("ObjPool"))
             {
-                list.Add(transform.gameObject);
+                pets.Add(pet.gameObject);
             }
         }
-        list.Sort(new UpPetSort());
-        List<GameObject> list2 = new List<GameObject>();
-        foreach (object obj2 in this._gameManager._tapForder[this._type].transform)
+        pets.Sort(new UpPetSort());
+        List<GameObject> equips = new List<GameObject>();
+        foreach (Transform equipTr in this._gameManager._tapForder[this._type].transform)
         {
-            Transform transform2 = (Transform)obj2;
-            if (transform2.CompareTag("Equip"))
+            if (equipTr.CompareTag("Equip"))
             {
-                list2.Add(transform2.gameObject);
+                equips.Add(equipTr.gameObject);
             }
         }
-        list2.Sort(new FieldPetSort());
-        int num = list2.Count;
-        if (num > this._maxPutPetNum)
+        equips.Sort(new FieldPetSort());
+        int petCount = equips.Count;
+        if (petCount > this._maxPutPetNum)
         {
-            num = this._maxPutPetNum;
+            petCount = this._maxPutPetNum;
         }
-        int num2 = 0;
+        int sameCount = 0;
         // Only the overlap of both lists is compared; with 4 pets and 3 items, 3 pairs are
         // checked.
-        int num3 = (num >= list.Count) ? list.Count : num;
+        int compareCount = (petCount >= pets.Count) ? pets.Count : petCount;
         int i = 0;
-        while (i < num3)
+        while (i < compareCount)
         {
-            if (list[i].GetComponent<Pet>()._tearLevel == list2[i].GetComponent<MouseEventEquip>()._tearLevel)
+            if (pets[i].GetComponent<Pet>()._tearLevel == equips[i].GetComponent<MouseEventEquip>()._tearLevel)
             {
-                num2++;
+                sameCount++;
             }
             i++;
         }
         // Nothing changes if every shown slot already has the right pet and no pet is left over;
         // otherwise all pets are pooled and respawned.
-        if (num2 == num && list.Count == num)
+        if (sameCount == petCount && pets.Count == petCount)
         {
             return;
         }
-        GameObject[] array = new GameObject[num];
+        GameObject[] newPets = new GameObject[petCount];
         // Ground and sky counters restart so each kind fills its own position array from index 0.
         this._petGroundNum = (this._petSkyNum = 0);
-        for (int j = 0; j < list.Count; j++)
+        for (int j = 0; j < pets.Count; j++)
         {
-            EquipObjectPool.current.PoolObject(list[j].gameObject);
+            EquipObjectPool.current.PoolObject(pets[j].gameObject);
         }
-        for (int k = 0; k < num; k++)
+        for (int k = 0; k < petCount; k++)
         {
-            int num4 = list2[k].GetComponent<MouseEventEquip>()._tearLevel;
+            int tearLevel = equips[k].GetComponent<MouseEventEquip>()._tearLevel;
             // Tier levels are 1-based, so tier 3 uses _pets[2].
-            array[k] = EquipObjectPool.current.GetObject(this._pets[num4 - 1]);
-            array[k].transform.position = base.transform.position;
-            array[k].transform.parent = this._petForder.transform;
-            array[k].transform.localScale = this._objScalePet;
-            array[k].GetComponent<Pet>()._posNum = k + 1;
-            if (array[k].CompareTag("PetGround"))
+            newPets[k] = EquipObjectPool.current.GetObject(this._pets[tearLevel - 1]);
+            newPets[k].transform.position = base.transform.position;
+            newPets[k].transform.parent = this._petForder.transform;
+            newPets[k].transform.localScale = this._objScalePet;
+            newPets[k].GetComponent<Pet>()._posNum = k + 1;
+            if (newPets[k].CompareTag("PetGround"))
             {
-                array[k].transform.position = this._petGroundPos[this._petGroundNum].position;
+                newPets[k].transform.position = this._petGroundPos[this._petGroundNum].position;
                 this._petGroundNum++;
             }
             else
             {
-                array[k].transform.position = this._petSkyPos[this._petSkyNum].position;
+                newPets[k].transform.position = this._petSkyPos[this._petSkyNum].position;
                 this._petSkyNum++;
             }
-            array[k].SetActive(true);
+            newPets[k].SetActive(true);
         }
         if (maxTear)
         {
-            array[0].SetActive(false);
+            newPets[0].SetActive(false);
         }
     }
 
@@ -124,33 +122,33 @@ public class EquipPet : EquipWeapon
     {
         yield return this.waitCheckCoroutineTime;
         this._soundManager._boom.PlaySound();
-        GameObject gameObject = EquipObjectPool.current.GetObject(obj);
-        gameObject.transform.position = tr;
-        gameObject.SetActive(true);
-        gameObject.transform.parent = this._gameManager._tapForder[type].transform;
-        MouseEventEquip component = gameObject.GetComponent<MouseEventEquip>();
-        component._pocketNum = pocketNum;
+        GameObject newEquip = EquipObjectPool.current.GetObject(obj);
+        newEquip.transform.position = tr;
+        newEquip.SetActive(true);
+        newEquip.transform.parent = this._gameManager._tapForder[type].transform;
+        MouseEventEquip newEquipMouse = newEquip.GetComponent<MouseEventEquip>();
+        newEquipMouse._pocketNum = pocketNum;
         // Items landing in another pocket start off to the right and slide to tr; items in the
         // current pocket start at tr and slide left.
-        if (component._pocketNum != this._gameManager._curPocket)
+        if (newEquipMouse._pocketNum != this._gameManager._curPocket)
         {
-            component._oriPos = new Vector2(tr.x + 15f, tr.y);
-            component._movePos = tr;
+            newEquipMouse._oriPos = new Vector2(tr.x + 15f, tr.y);
+            newEquipMouse._movePos = tr;
         }
         else
         {
-            component._oriPos = tr;
-            component._movePos = new Vector2(tr.x - 15f, tr.y);
+            newEquipMouse._oriPos = tr;
+            newEquipMouse._movePos = new Vector2(tr.x - 15f, tr.y);
         }
-        if (!component._tearLevel.Equals(1))
+        if (!newEquipMouse._tearLevel.Equals(1))
         {
             // A tier above the best made so far triggers the new-item popup and hides the newest
             // pet until the change animation.
-            if (component._tearLevel > this._maxMakeTearLevel)
+            if (newEquipMouse._tearLevel > this._maxMakeTearLevel)
             {
-                this.CheckPopUp(component._tearLevel, component._power, gameObject, this._objectsName[component._tearLevel - 1].text);
+                this.CheckPopUp(newEquipMouse._tearLevel, newEquipMouse._power, newEquip, this._objectsName[newEquipMouse._tearLevel - 1].text);
                 this.CheckFieldLevel(true);
-                this.CheckPet(component._tearLevel);
+                this.CheckPet(newEquipMouse._tearLevel);
             }
             else
             {
@@ -170,13 +168,13 @@ public class EquipPet : EquipWeapon
     protected override IEnumerator ChangePlayerEquip(Sprite sp)
     {
         yield return this.changePlayerEquipTime;
-        foreach (Transform transform in this._petForder)
+        foreach (Transform pet in this._petForder)
         {
             // Reveals the pet hidden by CheckFieldLevel(true) with a burst effect.
-            if (!transform.gameObject.activeInHierarchy && !transform.gameObject.CompareTag("ObjPool"))
+            if (!pet.gameObject.activeInHierarchy && !pet.gameObject.CompareTag("ObjPool"))
             {
-                transform.gameObject.SetActive(true);
-                this._gameManager.StartObjPool(this._gameManager._boomPrefab, transform.transform.position, null, null);
+                pet.gameObject.SetActive(true);
+                this._gameManager.StartObjPool(this._gameManager._boomPrefab, pet.position, null, null);
                 this._soundManager._boom.PlaySound();
             }
         }
@@ -187,12 +185,12 @@ public class EquipPet : EquipWeapon
     {
         base.FirstLoad();
         // First load places a single tier-1 pet in the first ground slot.
-        GameObject gameObject = EquipObjectPool.current.GetObject(this._pets[0]);
-        gameObject.transform.position = this._petGroundPos[0].position;
-        gameObject.transform.parent = this._petForder.transform;
-        gameObject.transform.localScale = this._objScalePet;
-        gameObject.GetComponent<Pet>()._posNum = 1;
-        gameObject.SetActive(true);
+        GameObject pet = EquipObjectPool.current.GetObject(this._pets[0]);
+        pet.transform.position = this._petGroundPos[0].position;
+        pet.transform.parent = this._petForder.transform;
+        pet.transform.localScale = this._objScalePet;
+        pet.GetComponent<Pet>()._posNum = 1;
+        pet.SetActive(true);
     }
 
     public Transform _petForder;

@@ -31,45 +31,45 @@ public class EquipStar : EquipWeapon
     public override void DeleteObject(int typeNum, int lv, GameObject obj, GameObject colObj, Vector2 boomTr, bool auto)
     {
         this._gameManager.StartObjPool(this._gameManager._boomPrefab, boomTr, this._gameManager._tapForder[typeNum].transform, null);
-        int num = this._equipWeapon[typeNum]._maxMakeTearLevel;
-        int num2 = 1;
-        if (num > 24)
+        int maxTear = this._equipWeapon[typeNum]._maxMakeTearLevel;
+        int defaultTear = 1;
+        if (maxTear > 24)
         {
-            // Lowest rollable tier; with best tier 30 this is 6, giving num3 = 24 steps.
-            num2 = num - 24;
+            // Lowest rollable tier; with best tier 30 this is 6, giving rankNum = 24 steps.
+            defaultTear = maxTear - 24;
         }
-        if (num2 < this._equipWeapon[typeNum]._defaultTearLevel)
+        if (defaultTear < this._equipWeapon[typeNum]._defaultTearLevel)
         {
-            num2 = this._equipWeapon[typeNum]._defaultTearLevel;
+            defaultTear = this._equipWeapon[typeNum]._defaultTearLevel;
         }
-        int num3 = num - num2;
+        int rankNum = maxTear - defaultTear;
         // Roll in 1..1000000 compared against cumulative thresholds in the table column Rank plus
-        // num3; row i yields tier num - i.
-        int num4 = UnityEngine.Random.Range(1, 1000001);
-        int[] array = new int[num3 + 1];
+        // rankNum; row i yields tier maxTear - i.
+        int randNum = UnityEngine.Random.Range(1, 1000001);
+        int[] randRank = new int[rankNum + 1];
         EquipObjectPool.current.PoolObject(obj);
         EquipObjectPool.current.PoolObject(colObj);
         this._gameManager._curPutNum[typeNum]++;
         this._gameManager.PutNumCalcul(typeNum);
         base.Invoke("SoundYeah", 0.5f);
         int i = 0;
-        while (i < array.Length)
+        while (i < randRank.Length)
         {
-            array[i] = int.Parse(this._starTable[i]["Rank" + num3].ToString());
-            if (num4 <= array[i])
+            randRank[i] = int.Parse(this._starTable[i]["Rank" + rankNum].ToString());
+            if (randNum <= randRank[i])
             {
-                int num5 = num - i;
+                int makeTear = maxTear - i;
                 // Bonus chance is (_bonusStar[0] + _bonusStar[1]) in 200; it lifts the result one
                 // tier, only when that stays more than 5 tiers below the best.
-                if (UnityEngine.Random.Range(0, 200) < this._bonusStar[0] + this._bonusStar[1] && num5 < this._equipWeapon[typeNum]._maxMakeTearLevel - 5)
+                if (UnityEngine.Random.Range(0, 200) < this._bonusStar[0] + this._bonusStar[1] && makeTear < this._equipWeapon[typeNum]._maxMakeTearLevel - 5)
                 {
-                    // _objects is 0-based, so index num5 is one tier above num5.
-                    this._equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, this._equipWeapon[typeNum]._objects[num5], boomTr, this._gameManager._curPocket);
+                    // _objects is 0-based, so index makeTear is one tier above makeTear.
+                    this._equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, this._equipWeapon[typeNum]._objects[makeTear], boomTr, this._gameManager._curPocket);
                     this._gameManager.StartObjPool(this._gameManager._bonusStarPrefab, boomTr, this._gameManager._tapForder[typeNum].transform, null);
                 }
                 else
                 {
-                    this._equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, this._equipWeapon[typeNum]._objects[num5 - 1], boomTr, this._gameManager._curPocket);
+                    this._equipWeapon[typeNum].StartWaitCheckCoroutine(typeNum, this._equipWeapon[typeNum]._objects[makeTear - 1], boomTr, this._gameManager._curPocket);
                 }
                 // No item is spawned if the roll exceeds every threshold read.
                 return;
@@ -87,31 +87,31 @@ public class EquipStar : EquipWeapon
     {
         yield return this.waitCoroutineTime;
         this._soundManager._boom.PlaySound();
-        GameObject gameObject = EquipObjectPool.current.GetObject(this._objects[0]);
-        gameObject.transform.position = tr;
-        gameObject.SetActive(true);
-        gameObject.transform.parent = this._gameManager._tapForder[typeNum].transform;
-        MouseEventEquip component = gameObject.GetComponent<MouseEventEquip>();
-        component._pocketNum = this._gameManager._curPocket;
-        component._oriPos = tr;
-        component._movePos = new Vector2(tr.x - 15f, tr.y);
+        GameObject equipNowObj = EquipObjectPool.current.GetObject(this._objects[0]);
+        equipNowObj.transform.position = tr;
+        equipNowObj.SetActive(true);
+        equipNowObj.transform.parent = this._gameManager._tapForder[typeNum].transform;
+        MouseEventEquip equipNowObjMouse = equipNowObj.GetComponent<MouseEventEquip>();
+        equipNowObjMouse._pocketNum = this._gameManager._curPocket;
+        equipNowObjMouse._oriPos = tr;
+        equipNowObjMouse._movePos = new Vector2(tr.x - 15f, tr.y);
         yield break;
     }
 
     public void CreateDefultEquip(int typeNum, int skill)
     {
-        Vector2 vector = new Vector2(UnityEngine.Random.Range(this._gameManager._makeHammerXpos[0], this._gameManager._makeHammerXpos[1]), UnityEngine.Random.Range(this._gameManager._makeHammerYpos[0], this._gameManager._makeHammerYpos[1]));
+        Vector2 pos = new Vector2(UnityEngine.Random.Range(this._gameManager._makeHammerXpos[0], this._gameManager._makeHammerXpos[1]), UnityEngine.Random.Range(this._gameManager._makeHammerYpos[0], this._gameManager._makeHammerYpos[1]));
         switch (skill)
         {
             case 1:
-                this._gameManager.StartObjPool(this._gameManager._makeStarPrefab, vector, this._gameManager._tapForder[typeNum].transform, null);
+                this._gameManager.StartObjPool(this._gameManager._makeStarPrefab, pos, this._gameManager._tapForder[typeNum].transform, null);
                 break;
             case 2:
-                this._gameManager.StartObjPool(this._gameManager._combineStarPrefab, vector, this._gameManager._tapForder[typeNum].transform, null);
+                this._gameManager.StartObjPool(this._gameManager._combineStarPrefab, pos, this._gameManager._tapForder[typeNum].transform, null);
                 break;
         }
-        this._gameManager.StartObjPool(this._gameManager._boomPrefab, vector, this._gameManager._tapForder[typeNum].transform, null);
-        base.StartCoroutine(this.WaitCoroutine(typeNum, vector));
+        this._gameManager.StartObjPool(this._gameManager._boomPrefab, pos, this._gameManager._tapForder[typeNum].transform, null);
+        base.StartCoroutine(this.WaitCoroutine(typeNum, pos));
     }
 
     public void ClickGoblineBag(int typeNum, int tearLevel, GameObject obj, Vector2 boomTr)
