@@ -8,13 +8,9 @@ using UnityEngine;
 /// </summary>
 public class MouseEventEquip : MonoBehaviour
 {
-	/// <summary>
-	/// Right bound is negative and left bound positive; the drag clamp compares x against them in
-	/// that sense.
-	/// </summary>
-	protected float _moveXPosRight = -4f;
+	protected float _moveXPosLeft = -4f;
 
-	protected float _moveXPosLeft = 4f;
+	protected float _moveXPosRight = 4f;
 
 	public float _moveYPosUp = 1f;
 
@@ -105,13 +101,13 @@ public class MouseEventEquip : MonoBehaviour
 				_moveYPosDown = -6.3f;
 				break;
 			}
-			_moveXPosLeft = 3.3f;
-			_moveXPosRight = -3.3f;
+			_moveXPosRight = 3.3f;
+			_moveXPosLeft = -3.3f;
 		}
 		if (_gameManager._s8Plus)
 		{
-			_moveXPosLeft = 3.3f;
-			_moveXPosRight = -3.3f;
+			_moveXPosRight = 3.3f;
+			_moveXPosLeft = -3.3f;
 		}
 	}
 
@@ -135,22 +131,22 @@ public class MouseEventEquip : MonoBehaviour
 	{
 		if (_mouseButtonDown)
 		{
-			Vector2 vector2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-			base.transform.position = new Vector2(vector2.x, vector2.y);
+			Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			base.transform.position = new Vector2(mousePos.x, mousePos.y);
 			// Clamps each axis separately, so a point outside a corner lands on that corner.
-			if ((double)base.transform.position.x < (double)_moveXPosRight)
-			{
-				base.transform.position = new Vector2(_moveXPosRight, base.transform.position.y);
-			}
-			else if ((double)base.transform.position.x > (double)_moveXPosLeft)
+			if (base.transform.position.x < _moveXPosLeft)
 			{
 				base.transform.position = new Vector2(_moveXPosLeft, base.transform.position.y);
 			}
-			if ((double)base.transform.position.y < (double)_moveYPosDown)
+			else if (base.transform.position.x > _moveXPosRight)
+			{
+				base.transform.position = new Vector2(_moveXPosRight, base.transform.position.y);
+			}
+			if (base.transform.position.y < _moveYPosDown)
 			{
 				base.transform.position = new Vector2(base.transform.position.x, _moveYPosDown);
 			}
-			else if ((double)base.transform.position.y > (double)_moveYPosUp)
+			else if (base.transform.position.y > _moveYPosUp)
 			{
 				base.transform.position = new Vector2(base.transform.position.x, _moveYPosUp);
 			}
@@ -185,31 +181,30 @@ public class MouseEventEquip : MonoBehaviour
 		}
 		// Checks what overlaps the collider's circle at the drop spot, in physics order; the first
 		// pocket, pool object or equal-level piece ends the loop.
-		Collider2D[] array = Physics2D.OverlapCircleAll(new Vector2(base.transform.position.x + _pivot.x, base.transform.position.y + _pivot.y), _collider2D.radius);
+		Collider2D[] hits = Physics2D.OverlapCircleAll(new Vector2(base.transform.position.x + _pivot.x, base.transform.position.y + _pivot.y), _collider2D.radius);
 		int i = 0;
-		while (i < array.Length)
+		while (i < hits.Length)
 		{
-			if (array[i].gameObject.CompareTag("Pocket"))
+			if (hits[i].gameObject.CompareTag("Pocket"))
 			{
-				Bag component = array[i].gameObject.GetComponent<Bag>();
-				int bagNum = component._bagNum;
-				List<GameObject> list = new List<GameObject>();
+				Bag bag = hits[i].gameObject.GetComponent<Bag>();
+				int bagNum = bag._bagNum;
+				List<GameObject> pocketEquips = new List<GameObject>();
 				// Counts pieces of the current tab already in the target pocket, skipping pool
 				// objects.
-				foreach (Transform item2 in _gameManager._tapForder[_gameManager._curTap].transform)
+				foreach (Transform tran in _gameManager._tapForder[_gameManager._curTap].transform)
 				{
-					Transform tran = item2;
 					if (!tran.CompareTag("ObjPool") && tran.GetComponent<MouseEventEquip>()._pocketNum.Equals(bagNum))
 					{
-						list.Add(tran.gameObject);
+						pocketEquips.Add(tran.gameObject);
 					}
 				}
 				// A pocket accepts while it holds 31 or fewer, so it can reach 32; beyond that a
 				// caution shows and the piece snaps back.
-				if (list.Count <= 31)
+				if (pocketEquips.Count <= 31)
 				{
 					_pocketNum = bagNum;
-					component.InPocket();
+					bag.InPocket();
 					MoveEvent();
 					return;
 				}
@@ -220,15 +215,15 @@ public class MouseEventEquip : MonoBehaviour
 			else
 			{
 				// Touching a pool object stops the search with no merge or move.
-				if (array[i].gameObject.tag.Equals("ObjPool"))
+				if (hits[i].gameObject.tag.Equals("ObjPool"))
 				{
 					return;
 				}
 				// Merges only with another piece of the same tear level; at max level it still
 				// stops the search but nothing is merged.
-				if (array[i].gameObject.GetComponent<MouseEventEquip>()._tearLevel.Equals(_tearLevel) && array[i].gameObject != base.gameObject)
+				if (hits[i].gameObject.GetComponent<MouseEventEquip>()._tearLevel.Equals(_tearLevel) && hits[i].gameObject != base.gameObject)
 				{
-					_col2D = array[i];
+					_col2D = hits[i];
 					// The merge is placed at the pointer, not between the two pieces.
 					Vector2 center = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 					if (!_tearLevel.Equals(_equip._maxTearLevel))

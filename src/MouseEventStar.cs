@@ -10,23 +10,23 @@ public class MouseEventStar : MouseEventEquip
 	{
 		_mouseButtonDown = false;
 		_sr.sortingOrder = 0;
-		Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, _collider2D.radius);
+		Collider2D[] hits = Physics2D.OverlapCircleAll(base.transform.position, _collider2D.radius);
 		int i = 0;
-		while (i < array.Length)
+		while (i < hits.Length)
 		{
-			if (array[i].gameObject.CompareTag("Pocket"))
+			if (hits[i].gameObject.CompareTag("Pocket"))
 			{
-				Bag component = array[i].gameObject.GetComponent<Bag>();
-				_pocketNum = component._bagNum;
-				component.InPocket();
+				Bag bag = hits[i].gameObject.GetComponent<Bag>();
+				_pocketNum = bag._bagNum;
+				bag.InPocket();
 				MoveEvent();
 				return;
 			}
-			if (array[i].gameObject.CompareTag(base.gameObject.tag) && array[i].gameObject != base.gameObject)
+			if (hits[i].gameObject.CompareTag(base.gameObject.tag) && hits[i].gameObject != base.gameObject)
 			{
 				if (_gameManager._curPutNum[_gameManager._curTap] < _gameManager._maxPutNum)
 				{
-					_col2D = array[i];
+					_col2D = hits[i];
 					Vector2 center = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 					// Passes the current tab index where the base passes its type number.
 					_equip.DeleteObject(_gameManager._curTap, _tearLevel, base.gameObject, _col2D.gameObject, center, false);
