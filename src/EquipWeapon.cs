@@ -162,13 +162,13 @@ public class EquipWeapon : MonoBehaviour
             }
         }
     }
-    public virtual void CreateDefultEquip(int _type, Vector2 tr, bool auto)
+    public virtual void CreateDefultEquip(int type, Vector2 tr, bool auto)
     {
-        _gameManager._curPutNum[_type]++;
-        _gameManager.PutNumCalcul(_type);
-        _gameManager.StartObjPool(_gameManager._boomPrefab, tr, _gameManager._tapForder[_type].transform, null);
+        _gameManager._curPutNum[type]++;
+        _gameManager.PutNumCalcul(type);
+        _gameManager.StartObjPool(_gameManager._boomPrefab, tr, _gameManager._tapForder[type].transform, null);
 
-        StartCoroutine(WaitCoroutine(_type, tr, auto));
+        StartCoroutine(WaitCoroutine(type, tr, auto));
     }
     /// <summary>
     /// Spawns a default-tier piece after the pop delay. _objects is 0-based, so a _defaultTearLevel
@@ -178,15 +178,15 @@ public class EquipWeapon : MonoBehaviour
     {
         yield return waitCoroutineTime;
 
-        int _tearLv = _defaultTearLevel - 1;
+        int tearLv = _defaultTearLevel - 1;
 
         _soundManager._boom.PlaySound();
-        GameObject _equipNowObj = EquipObjectPool.current.GetObject(_objects[_tearLv]);
-        _equipNowObj.transform.position = new Vector3(tr.x, tr.y);
-        _equipNowObj.transform.parent = _gameManager._tapForder[type].transform;
-        _equipNowObj.SetActive(true);
+        GameObject equipNowObj = EquipObjectPool.current.GetObject(_objects[tearLv]);
+        equipNowObj.transform.position = new Vector3(tr.x, tr.y);
+        equipNowObj.transform.parent = _gameManager._tapForder[type].transform;
+        equipNowObj.SetActive(true);
 
-        MouseEventEquip equipNowObjMouse = _equipNowObj.GetComponent<MouseEventEquip>();
+        MouseEventEquip equipNowObjMouse = equipNowObj.GetComponent<MouseEventEquip>();
         equipNowObjMouse._pocketNum = _gameManager._curPocket;
         equipNowObjMouse._oriPos = tr;
         // _movePos is 15 units left of the home position, the shared offset used for the pocket
@@ -475,15 +475,15 @@ public class EquipWeapon : MonoBehaviour
     }
     protected virtual void FirstLoad()
     {
-        GameObject _equipNowObj = EquipObjectPool.current.GetObject(_objects[0]);
-        _equipNowObj.transform.position = new Vector2(0,-2.5f);
-        _equipNowObj.transform.parent = _gameManager._tapForder[_type].transform;
+        GameObject equipNowObj = EquipObjectPool.current.GetObject(_objects[0]);
+        equipNowObj.transform.position = new Vector2(0,-2.5f);
+        equipNowObj.transform.parent = _gameManager._tapForder[_type].transform;
 
-        MouseEventEquip equipNowObjMouse = _equipNowObj.GetComponent<MouseEventEquip>();
+        MouseEventEquip equipNowObjMouse = equipNowObj.GetComponent<MouseEventEquip>();
         equipNowObjMouse._pocketNum = _gameManager._curPocket;
-        equipNowObjMouse._oriPos = _equipNowObj.transform.position;
+        equipNowObjMouse._oriPos = equipNowObj.transform.position;
         equipNowObjMouse._movePos = new Vector2(-15, -2.5f);
-        _equipNowObj.SetActive(true);
+        equipNowObj.SetActive(true);
 
         ES2.Save(_maxMakeTearLevel, _saveFilename + "MMTLv" + _type);
     }
@@ -592,20 +592,20 @@ public class EquipWeapon : MonoBehaviour
     /// Whole numbers print with no decimals and others with two, e.g. 3 gives "3" and 3.456 gives
     /// "3.46".
     /// </summary>
-    protected virtual string GetN2(float A)
+    protected virtual string GetN2(float value)
     {
-        string nada = string.Empty;
+        string text = string.Empty;
 
-        if (A == (int)A)
+        if (value == (int)value)
         {
-            nada = A.ToString();
+            text = value.ToString();
         }
         else
         {
-            nada = A.ToString("N2");
+            text = value.ToString("N2");
         }
 
-        return nada;
+        return text;
     }
 }
 /// <summary>
@@ -616,10 +616,10 @@ class FieldPetSort : IComparer<GameObject>
     /// <summary>
     /// Highest tier sorts first, since the ascending result is negated.
     /// </summary>
-    int IComparer<GameObject>.Compare(GameObject _objA, GameObject _objB)
+    int IComparer<GameObject>.Compare(GameObject objA, GameObject objB)
     {
-        int x = _objA.GetComponent<MouseEventEquip>()._tearLevel;
-        int y = _objB.GetComponent<MouseEventEquip>()._tearLevel;
+        int x = objA.GetComponent<MouseEventEquip>()._tearLevel;
+        int y = objB.GetComponent<MouseEventEquip>()._tearLevel;
         return -1 * x.CompareTo(y);
         // x,y를 비교하는 아이를 a,b로 만들어 CompareTo를 비교하며 오름차순으로 만든다.
         //-1을 곱해서 내림차순으로 만든다.

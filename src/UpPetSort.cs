@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 class UpPetSort : IComparer<GameObject>
 {
-    int IComparer<GameObject>.Compare(GameObject _objA, GameObject _objB)
+    int IComparer<GameObject>.Compare(GameObject objA, GameObject objB)
     {
-        int x = _objA.GetComponent<Pet>()._tearLevel;
-        int y = _objB.GetComponent<Pet>()._tearLevel;
+        int x = objA.GetComponent<Pet>()._tearLevel;
+        int y = objB.GetComponent<Pet>()._tearLevel;
         return -1 * x.CompareTo(y);
     }
 }

@@ -56,10 +56,10 @@ public class WeaponBook : MonoBehaviour
         // Reveals the next weapon as a silhouette unless this is the last slot.
         if(level != maxLevel - 1)
         {
-            var level2 = level + 1;
-            _hideBox[level2].SetActive(false);
-            _image[level2].color = Color.black;
-            _image[level2].GetComponent<Button>().enabled = false;
+            var nextLevel = level + 1;
+            _hideBox[nextLevel].SetActive(false);
+            _image[nextLevel].color = Color.black;
+            _image[nextLevel].GetComponent<Button>().enabled = false;
         }
 
         _bookMark.SetActive(true);
@@ -142,19 +142,19 @@ public class WeaponBook : MonoBehaviour
     {
         // Every weapon up to the highest made level is shown unlocked, and the slot after it
         // appears as a black, unclickable silhouette.
-        int _level = _equipWeapon._maxMakeTearLevel; 
-        for (int i = 0; i < _level; i++)
+        int maxLevel = _equipWeapon._maxMakeTearLevel; 
+        for (int i = 0; i < maxLevel; i++)
         {
             _hideBox[i].SetActive(false);
             _image[i].color = Color.white;
             _image[i].GetComponent<Button>().enabled = true;
         }
         // Skipped when every slot is unlocked, since there is no next slot to preview.
-        if(_level != _hideBox.Length)
+        if(maxLevel != _hideBox.Length)
         {
-            _hideBox[_level].SetActive(false);
-            _image[_level].color = Color.black;
-            _image[_level].GetComponent<Button>().enabled = false;
+            _hideBox[maxLevel].SetActive(false);
+            _image[maxLevel].color = Color.black;
+            _image[maxLevel].GetComponent<Button>().enabled = false;
         }
  
         if (es2data.TagExists(_countSaveName))
