@@ -36,9 +36,9 @@ public sealed class ES2_RawTexture2D : ES2Type
     public override object Read(ES2Reader reader)
     {
         // Starts at 0x0; Read sizes it to the saved width and height before loading the raw data.
-        Texture2D mat = new Texture2D(0, 0); // Finally return this new created object with the properties that were saved above
-        Read(reader, mat);
-        return mat;
+        Texture2D texture = new Texture2D(0, 0); // Finally return this new created object with the properties that were saved above
+        Read(reader, texture);
+        return texture;
     }
 
     public override void Read(ES2Reader reader, object obj)

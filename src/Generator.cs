@@ -98,10 +98,10 @@ public class Generator : MonoBehaviour
     {
         // Base coin drop grows 4.8% per level from 30 at level 1, scaled by chapter. The
         // percentage bonuses from the two coin rates and the reward coin are applied on top.
-        double temp = Math.Pow(1.048, _stageLevel -1);
-        double temp2 = Math.Round(30 * temp * _curChapter);
+        double coinBonus = Math.Pow(1.048, _stageLevel -1);
+        double monCoin = Math.Round(30 * coinBonus * _curChapter);
 
-        _gameManager._totalCoin = Math.Round(temp2 * (1 + 0.01 * (_gameManager._getCoinRate[0] + _gameManager._getCoinRate[1] + _gameManager._rewardCoin)));
+        _gameManager._totalCoin = Math.Round(monCoin * (1 + 0.01 * (_gameManager._getCoinRate[0] + _gameManager._getCoinRate[1] + _gameManager._rewardCoin)));
     }
 
     void BossAttackCalculate()
@@ -109,8 +109,8 @@ public class Generator : MonoBehaviour
         double attackNum = _stageLevel * RootCalculate(10);
         // Artifact bonus divides the scaled part of boss attack. A bonus of 100 halves it before
         // the flat 101 is added.
-        double temp = 101 + (attackNum / (1 + (0.01 * _artifactBonus)));
-        _bossDmg = temp * (1 + (0.01f * (_playerState._starterSpeed + _playerState._masterSpeed + _playerState._rewardSpeed)));
+        double baseDmg = 101 + (attackNum / (1 + (0.01 * _artifactBonus)));
+        _bossDmg = baseDmg * (1 + (0.01f * (_playerState._starterSpeed + _playerState._masterSpeed + _playerState._rewardSpeed)));
 
         // Boss damage is never below a thirtieth of player HP. This keeps the boss time limit at
         // 30 seconds or less.
@@ -124,8 +124,8 @@ public class Generator : MonoBehaviour
     {
         // _stageLevel / diviNum is integer division, so the exponent steps once per whole block of
         // diviNum levels.
-        double temp = Mathf.Floor(_stageLevel / diviNum);
-        return Math.Pow(1.5f, temp);
+        double steps = Mathf.Floor(_stageLevel / diviNum);
+        return Math.Pow(1.5f, steps);
     }
 
     public void Regen()
@@ -168,19 +168,19 @@ public class Generator : MonoBehaviour
 
         // The displayed slot is the next kill. Slot 11 wraps to 1, and stage 0 is treated as 1 for
         // display and scaling.
-        int stageSell = _curMonKillCount + 1;
+        int stageSlot = _curMonKillCount + 1;
         if (_curStage == 0)
             _curStage = 1;
 
-        if (stageSell == 11)
-            stageSell = 1;
+        if (stageSlot == 11)
+            stageSlot = 1;
 
-        _stageManager._stageText.text = _curStage + "-" + stageSell;
+        _stageManager._stageText.text = _curStage + "-" + stageSlot;
 
         // Every 10th slot spawns a boss instead of a monster. On stages that are multiples of 100
         // it spawns the chapter's max boss.
-        if (stageSell >= 10)
-            if ((stageSell % 10).Equals(0))
+        if (stageSlot >= 10)
+            if ((stageSlot % 10).Equals(0))
             {
                 _popUpManager.CautionPopUp(3);
 
@@ -300,27 +300,27 @@ public class Generator : MonoBehaviour
         obj.transform.parent = _genPoint.transform;
         obj.SetActive(true);
 
-        var monD = obj.GetComponent<MonsterDamage>();
+        var monsterDamage = obj.GetComponent<MonsterDamage>();
         
         if (boss)
         {
             // A boss spawn has a _crazyModeRate percent chance (0 to 99 roll) to start crazy
             // attack, and only while the first skill object is active.
-            int crazyGo = UnityEngine.Random.Range(0, 100);
-            if (crazyGo < _crazyModeRate && _playerState._skillOnOff[0].gameObject.activeInHierarchy)
+            int crazyRoll = UnityEngine.Random.Range(0, 100);
+            if (crazyRoll < _crazyModeRate && _playerState._skillOnOff[0].gameObject.activeInHierarchy)
                 _playerState.CrazyAttackStart(true);
 
             BossAttackCalculate();
-            monD._maxHp = _monsterHp * 5;
-            _bossTimer._bossHp = monD._maxHp;
+            monsterDamage._maxHp = _monsterHp * 5;
+            _bossTimer._bossHp = monsterDamage._maxHp;
             // Time limit is how many boss hits the player survives, at one per second. Given the
             // damage floor, this is at most 30.
             _bossTimer._limitTime = (float)(_playerState._hp / _bossDmg);
         }
         else
-            monD._maxHp = _monsterHp;
+            monsterDamage._maxHp = _monsterHp;
 
-        monD._curHp = monD._maxHp;
+        monsterDamage._curHp = monsterDamage._maxHp;
     }
 
     public void Save()

@@ -62,10 +62,10 @@ public class GoblineShop : MonoBehaviour
         }
     }
 
-    public void GoblineItems(bool diaItem, bool num1, int typeNum)
+    public void GoblineItems(bool diaItem, bool fixedType, int typeNum)
     {
         _typeNum = Random.Range(0, 4);
-        if (num1)
+        if (fixedType)
             _typeNum = typeNum;
 
         int maxTear = _equipWeapon[_typeNum]._maxMakeTearLevel;

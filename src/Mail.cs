@@ -34,20 +34,20 @@ public class Mail : MonoBehaviour
     {
         _naNooManager = naNooManager;
         _uid = uid;
-        string tempDay = null;
-        string tempHour = null;
+        string dayText = null;
+        string hourText = null;
 
         // limitTime is in seconds. Only whole days and hours are shown, so under one hour the text
         // is empty.
         TimeSpan ts = TimeSpan.FromSeconds(limitTime);
 
         if (ts.Days != 0)
-            tempDay = ts.Days + "d ";
+            dayText = ts.Days + "d ";
 
         if (ts.Hours != 0)
-            tempHour = ts.Hours + "h";
+            hourText = ts.Hours + "h";
 
-        _limitTimeText.text = tempDay + tempHour;
+        _limitTimeText.text = dayText + hourText;
 
         switch(_kindNum)
         {

@@ -97,9 +97,9 @@ public class PopUpManager : MonoBehaviour
     /// <summary>
     /// Message 0 for the shop buff, 1 for the 2x buff.
     /// </summary>
-    public void BuffMailClick(bool flag)
+    public void BuffMailClick(bool shopBuff)
     {
-        ShowText(_buffMailPopUp, _buffMailText, flag ? 0 : 1);
+        ShowText(_buffMailPopUp, _buffMailText, shopBuff ? 0 : 1);
     }
 
     public void BuffPopUp(int typeNum)

@@ -47,20 +47,20 @@ public class ShopItem : MonoBehaviour
     /// </summary>
     public void CheckCoin()
     {
-        int minusChapStage = 0;
+        int prevChapter = 0;
         int chapterNum = _stageManager._chapNum;
-        double coinBounus;
+        double coinBonus;
 
         for (int i = 1; i < chapterNum; i++)
         {
-            minusChapStage += i;
+            prevChapter += i;
         }
         // Example: chapter 3 with max stage 5 gives 100*(1+2) + 3*5 = 315.
-        int totalStageNumer = 100 * minusChapStage + chapterNum * _generator._chapterMaxStage[chapterNum - 1];
+        int stageLevel = 100 * prevChapter + chapterNum * _generator._chapterMaxStage[chapterNum - 1];
         // Each stage raises the reward by 4.8 percent compounded, so large totals grow very
         // quickly in double.
-        coinBounus = System.Math.Pow(1.048, totalStageNumer - 1);
-        _monCoin = System.Math.Round(30 * coinBounus * chapterNum);
+        coinBonus = System.Math.Pow(1.048, stageLevel - 1);
+        _monCoin = System.Math.Round(30 * coinBonus * chapterNum);
         // Both coin-rate entries are percentage bonuses, each rounded separately.
         _monCoin = System.Math.Round(_monCoin * (1 + 0.01 * (_gameManager._getCoinRate[0] + _gameManager._getCoinRate[1])));
         _monCoin *= _calculNum;

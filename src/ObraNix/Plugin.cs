@@ -223,11 +223,11 @@ namespace ObraNix
 
         private void CrossPromotion(JSONNode node)
         {
-            var s = node["probability"].AsFloat;
+            var chance = node["probability"].AsFloat;
 
             // Returns 1 only when the draw falls within the first band, so the promotion is
-            // offered with a chance of s percent.
-            var success = Probability(new double[] { s, 0 });
+            // offered chance percent of the time.
+            var success = Probability(new double[] { chance, 0 });
             // On a missed roll nothing is stored, and GetCrossPromotion returns null.
             if (success != 1)
                 return;
@@ -241,12 +241,12 @@ namespace ObraNix
             var list = node[language];
             if (list == null) return;
 
-            double[] p = new double[list.AsArray.Count];
+            double[] probabilities = new double[list.AsArray.Count];
             for (int i = 0; i < list.AsArray.Count; i++)
             {
-                p[i] = list[i]["probability"].AsFloat;
+                probabilities[i] = list[i]["probability"].AsFloat;
             }
-            var idx = Probability(p);
+            var idx = Probability(probabilities);
             if (idx != -1)
             {
                 // Undoes the reversed index so item is the entry whose band held the draw.
@@ -295,13 +295,13 @@ namespace ObraNix
         /// </summary>
         public int Probability(double[] data)
         {
-            double Range = UnityEngine.Random.Range(0.0f, 1.0f) * 100;
-            double SumProb = 0;
+            double draw = UnityEngine.Random.Range(0.0f, 1.0f) * 100;
+            double sumProb = 0;
 
             for (int i = 0; i < data.Length; ++i)
             {
-                SumProb += data[i];
-                if (Range <= SumProb)
+                sumProb += data[i];
+                if (draw <= sumProb)
                 {
                     return data.Length - 1 - i;
                 }
