@@ -547,42 +547,42 @@ public class EquipWeapon : MonoBehaviour
     {
         if (dic.ContainsKey("ID") && _type.Equals(0))
         {
-            ES2.Save(int.Parse(dic["ID"].ToString()), _saveFilename + "ID");
+            ES2.Save(int.Parse(dic["ID"]), _saveFilename + "ID");
         }
 
         if (dic.ContainsKey("MMTLv" + _type))
         {
-            ES2.Save(int.Parse(dic["MMTLv" + _type].ToString()), _saveFilename + "MMTLv" + _type);
+            ES2.Save(int.Parse(dic["MMTLv" + _type]), _saveFilename + "MMTLv" + _type);
         }
 
 
         if (dic.ContainsKey("LC" + _type))
         {
-            ES2.Save(int.Parse(dic["LC" + _type].ToString()), _saveFilename + "LC" + _type);
+            ES2.Save(int.Parse(dic["LC" + _type]), _saveFilename + "LC" + _type);
         }
         if (dic.ContainsKey("CurPN" + _type))
         {
-            ES2.Save(int.Parse(dic["CurPN" + _type].ToString()), _saveFilename + "CurPN" + _type);
+            ES2.Save(int.Parse(dic["CurPN" + _type]), _saveFilename + "CurPN" + _type);
         }
 
         // Loop bound is read from dic["LC"+type] without a ContainsKey check.
-        for (int i = 0; i < int.Parse(dic["LC" + _type].ToString()); i++)
+        for (int i = 0; i < int.Parse(dic["LC" + _type]); i++)
         {
             if (dic.ContainsKey(_type + "FLv" + i))
             {
-                ES2.Save(int.Parse(dic[_type + "FLv" + i].ToString()), _saveFilename + _type + "FLv" + i);
+                ES2.Save(int.Parse(dic[_type + "FLv" + i]), _saveFilename + _type + "FLv" + i);
             }
         }
 
         if (dic.ContainsKey("CurGo" + _type))
         {
-            ES2.Save(int.Parse(dic["CurGo" + _type].ToString()), _saveFilename + "CurGo" + _type);
+            ES2.Save(int.Parse(dic["CurGo" + _type]), _saveFilename + "CurGo" + _type);
 
-            for (int i = 0; i < int.Parse(dic["CurGo" + _type].ToString()); i++)
+            for (int i = 0; i < int.Parse(dic["CurGo" + _type]); i++)
             {
                 if (dic.ContainsKey(_type + "GoFLv" + i))
                 {
-                    ES2.Save(int.Parse(dic[_type + "GoFLv" + i].ToString()), _saveFilename + _type + "GoFLv" + i);
+                    ES2.Save(int.Parse(dic[_type + "GoFLv" + i]), _saveFilename + _type + "GoFLv" + i);
                 }
             }
         }

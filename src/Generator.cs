@@ -412,23 +412,23 @@ public class Generator : MonoBehaviour
         for (int i = 0; i < _chapterMaxStage.Length; i++)
         {
             if (dic.ContainsKey("CMS" + i))
-                ES2.Save(int.Parse(dic["CMS" + i].ToString()), _saveFileName + "CMS" + i);
+                ES2.Save(int.Parse(dic["CMS" + i]), _saveFileName + "CMS" + i);
         }
 
         for (int i = 0; i < _chapterMonCount.Length; i++)
         {
             if (dic.ContainsKey("CMC" + i))
-                ES2.Save(int.Parse(dic["CMC" + i].ToString()), _saveFileName + "CMC" + i);
+                ES2.Save(int.Parse(dic["CMC" + i]), _saveFileName + "CMC" + i);
         }
 
         if (dic.ContainsKey("CurCp"))
-            ES2.Save(int.Parse(dic["CurCp"].ToString()), _saveFileName + "CurCp");
+            ES2.Save(int.Parse(dic["CurCp"]), _saveFileName + "CurCp");
 
         if (dic.ContainsKey("CurSg"))
-            ES2.Save(int.Parse(dic["CurSg"].ToString()), _saveFileName + "CurSg");
+            ES2.Save(int.Parse(dic["CurSg"]), _saveFileName + "CurSg");
 
         if (dic.ContainsKey("CurMon"))
-            ES2.Save(int.Parse(dic["CurMon"].ToString()), _saveFileName + "CurMon");
+            ES2.Save(int.Parse(dic["CurMon"]), _saveFileName + "CurMon");
     }
 
     void CheckAchieve(int stage)

@@ -40,7 +40,6 @@ public class ShopBuff : ShopItem
     /// </summary>
     public override void Upgrade()
     {
-        float time = 0f;
         if (_disCount)
         {
             _shopBuff.Init(); // 할인 아이콘 초기화 
@@ -48,8 +47,7 @@ public class ShopBuff : ShopItem
         }
         else
         {
-            time = _shopBuffIcon._delayTime;
-            _shop_MakeDouble.StartTimerCountCoroutine(time);
+            _shop_MakeDouble.StartTimerCountCoroutine(_shopBuffIcon._delayTime);
         }
         _buyBtn.SetActive(false);
         _lockBtn.SetActive(true);

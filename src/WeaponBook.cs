@@ -207,14 +207,14 @@ public class WeaponBook : MonoBehaviour
     { 
         if (dic.ContainsKey(_countSaveName))
         {
-            ES2.Save(int.Parse(dic[_countSaveName].ToString()), _saveFileName + _countSaveName);
+            ES2.Save(int.Parse(dic[_countSaveName]), _saveFileName + _countSaveName);
         }
-        int count = dic.ContainsKey(_countSaveName) ? int.Parse(dic[_countSaveName].ToString()) : 0;
+        int count = dic.ContainsKey(_countSaveName) ? int.Parse(dic[_countSaveName]) : 0;
         for (int i = 0; i < count; i++)
         {
             if (dic.ContainsKey(_saveName + i))
             {
-                ES2.Save(int.Parse(dic[_saveName + i].ToString()), _saveFileName + _saveName + i);
+                ES2.Save(int.Parse(dic[_saveName + i]), _saveFileName + _saveName + i);
             }
         }
     }
